@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+// ScriptableObjectを継承したDataSheetクラス
+public class Entity_EnemyAllPatterm : ScriptableObject
+{
+    /// <summary>
+    /// One entry per spreadsheet sheet, each holding rows of enemy attack patterns.
+    /// </summary>
+    public List<Sheet> sheets = new List<Sheet>();
+
+    // 構造をわかりやすくするための追加用クラスA
+    [System.Serializable]
+    public class Sheet // スプレッドシートのシートを格納するクラス
+    {
+        public string name = string.Empty;
+        public List<Param> list = new List<Param>();
+    }
+
+    // 構造をわかりやすくするための追加用クラスB
+    [System.Serializable]
+    public class Param // スプレッドシートのデータを格納するクラス
+    {
+        /// <summary>
+        /// Field names must match the spreadsheet column headers so the importer can fill them.
+        /// </summary>
+        public double Number;
+        public string Enemy_name;
+        public string AttackType;
+        public string Move;
+        public string FlightPattern;
+        public float IntervalTime;
+        public float PickupLimit;
+        public int LoopTime;
+        public int FunctionCount;
+        public float powerX;
+        public float PlusX;
+        public float powerY;
+        public float PlusY;
+        public string memo;
+
+    }
+}
