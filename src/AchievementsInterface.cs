@@ -152,7 +152,7 @@ public class AchievementsInterface : MonoBehaviour
     {
         SetAchievementStandard("Catcher");
 
-        if (damage > ObjectFunctionInterface.GetFloatDamageMax())
+        if (damage >= ObjectFunctionInterface.GetFloatDamageMax())
         {
             SetAchievementStandard("Maximum_damage");
         }

@@ -356,9 +356,7 @@ public class BattlePlayerInterface : MonoBehaviour
 
         Enemy_object.name = spawn_list[spawn_number].EnemyObject.name;
 
-        // With a null key the switch below is skipped, so its default branch runs only for a
-        // non-null key other than the two mob strings.
-        if (mob_key != null)
+        // A null key, as the fixed list has, takes the default branch and gets its sheet number.
         {
             switch (mob_key)
             {
@@ -964,7 +962,7 @@ public class BattlePlayerInterface : MonoBehaviour
     //プレイヤーの機能があるかどうかをみる
     public static bool IsPlayerSetting(GameObject player_object)
     {
-        if (player_object.tag == "player")
+        if (player_object.tag == "Player")
         {
             return true;
         }

@@ -65,6 +65,7 @@ public class Bullet_child_unstable : MonoBehaviour
 
         // Added here so that every reset and destroy path has a helper to call.
         child_destroy = this.gameObject.AddComponent<bullet_child_destroy>();
+        child_destroy.SetDefaultFunction(parent_bullet_Function);
 
 
     }

@@ -1047,8 +1047,7 @@ public class Bullet_function : MonoBehaviour
     }
     public void SetStartCartridgeFunction(int playerID_, string hitpoint, bullet_control.NOW_FUNCTION_MODE functionmode)
     {
-        // BlazeFireworks is not in this list, so it takes the default cartridge start.
-        if (hitpoint == "BlazeParachute" || hitpoint == "BlazeRocket" || hitpoint == "BlazeSide" || hitpoint == "BlazeScatter" || hitpoint == "BlazeAbove" || hitpoint == "BlazeDiagonal")
+        if (hitpoint == "BlazeParachute" || hitpoint == "BlazeRocket" || hitpoint == "BlazeSide" || hitpoint == "BlazeScatter" || hitpoint == "BlazeAbove" || hitpoint == "BlazeDiagonal" || hitpoint == "BlazeFireworks")
         {
             SetMovingBlazeCartridgeReset();
         }

@@ -175,7 +175,7 @@ public class Canvas_UI_Time : MonoBehaviour
         SetStoryCountDown(now_time);
 
         // ストーリーの制限時間をチェック
-        if( now_time > ScoreInterface.GetFloatStoryTimeNow() )
+        if( ScoreInterface.GetFloatStoryTimeNow() <= 0f )
         {
             Countdown_text.text = "";
             All_time_text.text  = "";

@@ -262,9 +262,9 @@ public class Canvas_UI_pause : MonoBehaviour
 
     private void Update()
     {
-        // A two-step gate: the first frame with no exit input arms selected_our. A held input is
-        // recorded only after that, and the menu closes on the next release. This stops the press
-        // that opened the pause from closing it at once.
+        // A two-step gate: the first frame with no exit input arms selected_our, which stays armed.
+        // A held input is recorded only after that, and the menu closes on the next release. This
+        // stops the press that opened the pause from closing it at once.
         if( ! Start_1p_select && ! clicked )
         {
             // 入力を受け取っている時に、値を登録して、UIを終了させる。
@@ -288,11 +288,6 @@ public class Canvas_UI_pause : MonoBehaviour
                     {
                         SetPauseOut();
                         return;
-                    }
-                    else
-                    {
-                        // Armed with nothing recorded: disarm, so the next idle frame rearms.
-                        ResetExitNumber();
                     }
                 }
             }

@@ -63,10 +63,9 @@ public class ControlInterface : MonoBehaviour
     public static float GetV1Axi(int number)
     {
 
-        if (SceneManagementInterface.IsSceneAnimator())
+        if (SceneManagementInterface.IsSceneAnimator() == false)
         {
-
-
+            return Mathf.Round(Input.GetAxis(ControlInterface.GetAxiVertical(number)) * 10) / 10;
         }
 
         return 0;
@@ -81,9 +80,9 @@ public class ControlInterface : MonoBehaviour
     public static float GetH1AxiSelect(int number)
     {
 
-        if (SceneManagementInterface.IsSceneAnimator())
+        if (SceneManagementInterface.IsSceneAnimator() == false)
         {
-
+            return Mathf.Round(Input.GetAxis(ControlInterface.GetAxiSelect(number)) * 10) / 10;
         }
 
         return 0;
@@ -98,9 +97,9 @@ public class ControlInterface : MonoBehaviour
     /// <returns></returns>
     public static bool IsGetSubmit(int number)
     {
-        if (SceneManagementInterface.IsSceneAnimator())
+        if (SceneManagementInterface.IsSceneAnimator() == false)
         {
-
+            return Input.GetButton(ControlInterface.GetAxiSubmit(number));
         }
 
         return false;
@@ -116,7 +115,7 @@ public class ControlInterface : MonoBehaviour
 
         if (SceneManagementInterface.IsSceneAnimator() == false)
         {
-
+            return Input.GetButton(ControlInterface.GetAxiJump(number));
         }
 
         return false;
@@ -132,9 +131,9 @@ public class ControlInterface : MonoBehaviour
 
 
         // animatorからのアクセスなし
-        if (SceneManagementInterface.IsSceneAnimator())
+        if (SceneManagementInterface.IsSceneAnimator() == false)
         {
-
+            return Input.GetButton(ControlInterface.GetAxiFire(number));
         }
 
         return false;

@@ -669,7 +669,7 @@ public class Enemy_function : MonoBehaviour
         {
             if (enemy_con.GetNearDistance().x < 0f)
             {
-                player_con.SetWalkMinus(1f);
+                player_con.SetWalkMinus(-1f);
             }
             else
             {

@@ -379,8 +379,7 @@ public class NCMBSettingInterface : MonoBehaviour
 	static Survival_Score_Object GetScoreObjectToNCMBObject(NCMBObject NCMBobj, string class_name, int rank = 0)
 	{
 		Survival_Score_Object score_object = new Survival_Score_Object();
-		// ver is filled with the score here, not the version.
-		score_object.ver = System.Convert.ToString(NCMBobj["Survival_score_point"]);
+		score_object.ver = System.Convert.ToString(NCMBobj["Survival_ver"]);
 		score_object.Survival_player_ID = System.Convert.ToString(NCMBobj["Survival_name_ID"]);
 		score_object.Survival_player_name = System.Convert.ToString(NCMBobj["Survival_name"]);
 		// This assumes the class name ends in "_" followed by a single digit. For "MODE_2", mode

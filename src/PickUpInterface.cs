@@ -889,7 +889,7 @@ public class PickUpInterface : MonoBehaviour
 
     public static bool GetFunctionEnable(bullet_control.NOW_FUNCTION_MODE nowscat, Entity_Bullet_list.Param param, int scat_count)
     {
-        if (nowscat == bullet_control.NOW_FUNCTION_MODE.Nomal)
+        if (nowscat == bullet_control.NOW_FUNCTION_MODE.Ready)
         {
             return true;
         }
@@ -907,7 +907,7 @@ public class PickUpInterface : MonoBehaviour
 
     public static bool GetFunctionHelperEnable(bullet_control.NOW_FUNCTION_MODE nowscat)
     {
-        if (nowscat == bullet_control.NOW_FUNCTION_MODE.Nomal
+        if (nowscat == bullet_control.NOW_FUNCTION_MODE.Ready
             || nowscat == bullet_control.NOW_FUNCTION_MODE.Scat)
         {
             return true;

@@ -503,7 +503,7 @@ public class Player_layermask : MonoBehaviour
     {
         if (FlipX > 0)
         {
-            if (Physics2D.Linecast(player_local_point, new Vector2(player_local_point.x + GetFloatLitfTouchWallX(Lift_object), player_local_point.y + GetFloatLitfTouchWallY(Lift_object) * 1.2f),
+            if (Physics2D.Linecast(player_local_point, new Vector2(player_local_point.x + GetFloatLitfTouchWallX(Lift_object), player_local_point.y + GetFloatLitfTouchWallY(Lift_object)),
             PickUpInterface.GetWallLayerMask()))
             {
                 return true;

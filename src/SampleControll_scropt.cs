@@ -67,7 +67,7 @@ public class SampleControll_scropt : MonoBehaviour
                     selects[i] = input.Player1.SelectLR.ReadValue<float>();
 
                     // エスケープ
-                    escapes[i] = input.Player1.Submit.ReadValue<float>() >= InputSystem.settings.defaultButtonPressPoint;
+                    escapes[i] = input.Player1.Escape.ReadValue<float>() >= InputSystem.settings.defaultButtonPressPoint;
                     break;
                 case 1:
                     // ジャンプ処理

@@ -446,6 +446,12 @@ public class SaveDataInterface : MonoBehaviour
     }
     public static void SetStoryScoreDataToSteam(float score)
     {
+        // Select_leaderboadと同じキー、ミリ秒で (the browser's key, in milliseconds)
+        if (PlayerInterface.IsSTEAMvar())
+        {
+            SteamSettingInterface.SetSteamScoreUpload(Mathf.RoundToInt(score * 1000f), SceneManagementInterface.GetStoryStageNumberName().Replace("_Story", "")
+                + "_Boss_" + PlayerInterface.GetPlayerNumbers() + "_Speedrun_" + TextInterface.GetStringSavingKeyDiffculty());
+        }
     }
 
 
@@ -462,6 +468,12 @@ public class SaveDataInterface : MonoBehaviour
     }
     public static void SetEndingScoreDataToSteam (float score)
     {
+        // Select_leaderboadと同じキー、0.1点単位で (the browser's key, in tenths of a point)
+        if (PlayerInterface.IsSTEAMvar())
+        {
+            SteamSettingInterface.SetSteamScoreUpload(Mathf.RoundToInt(score * 10f), SceneManagementInterface.GetStoryStageNumberName().Replace("_Story", "")
+                + "_ending_score_" + PlayerInterface.GetPlayerNumbers());
+        }
     }
 
     /// <summary>ストーリーモードキーでロードする</summary>
@@ -527,11 +539,11 @@ public class SaveDataInterface : MonoBehaviour
         if (!IsBulletData(bullet_name) && IsInObjectCollection(bullet_name))
         {
             ES3.Save("Bullet_" + bullet_name, true);
-            // The count is incremented once per new name. The achievement fires only when the
-            // count exceeds 200, not at 200.
+            // The count is incremented once per new name. The achievement fires when the count
+            // reaches 200 or more.
             ES3.Save("Bullet_type", LoadBulletCountData() + 1);
 
-            if (LoadBulletCountData() > Collector_int)
+            if (LoadBulletCountData() >= Collector_int)
             {
                 AchievementsInterface.SetAchievementStandard("Collector");
             }

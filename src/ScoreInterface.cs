@@ -294,9 +294,9 @@ public class ScoreInterface : MonoBehaviour
     //ラウンド初期設定
     static void SetWinScore()
     {
-        // The points needed to win scale with opponents: 2 players need 2 points, and 4 players
-        // need 6.
-        limit_winscore = (PlayerInterface.GetPlayerNumbers() -1 ) * 2;
+        // The points needed to win scale with opponents: 2 players need 3 points, and 4 players
+        // need 9.
+        limit_winscore = (PlayerInterface.GetPlayerNumbers() -1 ) * 3;
     }
 
     //勝利スコアの取得

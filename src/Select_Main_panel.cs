@@ -151,12 +151,6 @@ public class Select_Main_panel : MonoBehaviour
                     }
                 }
             }
-            // Runs for every child; at least three banner texts must be found before the first one
-            // is reached, or this index throws. The pivots are set 0, -1 and -2 so the three
-            // copies run one after another.
-            Banner_rects[0].pivot = new Vector2(0.0f, 0.5f);
-            Banner_rects[1].pivot = new Vector2(-1.0f, 0.5f);
-            Banner_rects[2].pivot = new Vector2(-2.0f, 0.5f);
 
             /////VSボタンを取得/////
             //VS_player_Buttonを取得
@@ -191,6 +185,12 @@ public class Select_Main_panel : MonoBehaviour
                 }
             }
         }
+
+        // Set once every child has been found. The pivots are set 0, -1 and -2 so the three
+        // copies run one after another.
+        Banner_rects[0].pivot = new Vector2(0.0f, 0.5f);
+        Banner_rects[1].pivot = new Vector2(-1.0f, 0.5f);
+        Banner_rects[2].pivot = new Vector2(-2.0f, 0.5f);
 
         // Navigation is a struct, so these are copies that are edited and then written back in
         // SetNavigationReset.

@@ -48,8 +48,8 @@ public class Select_leaderboad : MonoBehaviour
     private ESL_LeaderboardEntryUI your_LeaderboardEntry;
 
     /// <summary>
-    /// Starts in survival mode. Only a change of difficulty switches to TIME or POINT, and nothing
-    /// here switches back.
+    /// Starts in survival mode. A change of difficulty switches to TIME or POINT, and a change of
+    /// robot count switches back.
     /// </summary>
     private NOW_MODE now_math_mode = NOW_MODE.SURVIVAL;
     private NOW_MODE math_mode = NOW_MODE.SURVIVAL;
@@ -167,6 +167,7 @@ public class Select_leaderboad : MonoBehaviour
         {
             bosscount_number++;
         }
+        now_math_mode = NOW_MODE.SURVIVAL;
         SetLeaderboardKey();
         SetScoreText();
     }

@@ -111,6 +111,14 @@ public class SteamSettingInterface : MonoBehaviour
     }
 
     /// <summary>
+    /// Uploads a story speed-run time or an ending score; the caller keeps only its best.
+    /// </summary>
+    public static void SetSteamScoreUpload(int score, string leader_name)
+    {
+        SetSteamLeaderboard(leader_name, score);
+    }
+
+    /// <summary>
     /// Coroutine wrapper: the upload starts at once and the yield only gives up one frame.
     /// </summary>
     public static IEnumerator SetSteamLeaderboardUseYield(string Leaderboard_name,int score)

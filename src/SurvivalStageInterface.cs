@@ -909,8 +909,7 @@ public class SurvivalStageInterface : MonoBehaviour
     /// </summary>
     public static bool IsClearedStageNull()
     {
-        // Means "not every stage is cleared", despite the name: true while any stage is left.
-        if(GetClearedStageList(false).Count == SceneManagementInterface.GetSurvivalStageList().Count)
+        if(GetClearedStageList(false).Count != SceneManagementInterface.GetSurvivalStageList().Count)
         {
             return false;
         }

@@ -1003,7 +1003,7 @@ public class TextInterface : MonoBehaviour
         //winner表示
         for (int top_integer = 0; top_integer < ScoreInterface.GetTopPlayerNumbers().Count; top_integer++)
         {
-            StringPoint_message = StringPoint_message + GetStringWinner(top_integer);
+            StringPoint_message = StringPoint_message + GetStringWinner(ScoreInterface.GetTopPlayerNumbers()[top_integer]);
         }
         StringPoint_message += "\nWIN";
         return StringPoint_message;
@@ -1013,8 +1013,7 @@ public class TextInterface : MonoBehaviour
     {
         // This emits a TextMeshPro colour tag, the label "<n>P", and a second colour tag. Each
         // winner's label therefore runs in its own colour, and the trailing tag tints whatever
-        // follows. The index passed in is the position in the top list, and it is used as the
-        // player index.
+        // follows. The index passed in is the player index taken from the top list.
         return "<#" + ColorUtility.ToHtmlStringRGB(PlayerInterface.GetPlayerColor(i)) + ">" + (i + 1).ToString() + "P"
             + "<color=#" + ColorUtility.ToHtmlStringRGB(PlayerInterface.GetPlayerColor(i)) + ">";
     }

@@ -172,14 +172,14 @@ public class TimeInterface : MonoBehaviour
     {
         switch (PlayerInterface.GetPlayMode())
         {
-            case (PlayerInterface.NOW_MODE.Training):
+            case (PlayerInterface.NOW_MODE.Title):
             case (PlayerInterface.NOW_MODE.Battle):
                 SetTimeMove(1f);
                 break;
             case (PlayerInterface.NOW_MODE.Story):
             case (PlayerInterface.NOW_MODE.Tutorial):
             default:
-                // Outside Training and Battle the clock starts frozen, except on the thank-you
+                // Outside Title and Battle the clock starts frozen, except on the thank-you
                 // scene, which must animate.
                 if (SceneManagementInterface.IsSceneNameIsThankYou())
                 {

@@ -569,6 +569,7 @@ public class TrialSelectInterface : MonoBehaviour
                     SceneManagementInterface.SetSceneChangeClose("StageOffice", PlayerInterface.NOW_MODE.Battle);
                     break;
                 case (NEXT_SCEAN.STORY_SCEAN):
+                    SceneManagementInterface.SetChangeNextScean(SceneManagementInterface.NEXT_SCEAN.STORY_SCEAN);
                     SceneManagementInterface.SetSceneChangeClose("StageOffice_Story", PlayerInterface.NOW_MODE.Story);
                     break;
             }

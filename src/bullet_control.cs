@@ -821,13 +821,13 @@ public class bullet_control : MonoBehaviour
                         {
                             if (gameObject.transform.parent != null)
                             {
-                                // Guards the parent lookup; the refresh itself goes through
-                                // platform_root_object, not through the parent.
+                                // Guards the parent lookup; the parent is the platform whose
+                                // child bullets are refreshed.
                                 if (gameObject.transform.parent != gameObject.transform)
                                 {
                                     if (BattlePlayerInterface.IsPlatformObject(gameObject.transform.parent.gameObject))
                                     {
-                                        BattlePlayerInterface.GetBulletControlFromDictionary(platform_root_object).SetChildBullet();
+                                        BattlePlayerInterface.GetBulletControlFromDictionary(gameObject.transform.parent.gameObject).SetChildBullet();
                                     }
                                 }
                             }

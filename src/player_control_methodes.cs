@@ -552,7 +552,7 @@ public partial class player_control : MonoBehaviour
 
     // 移動処理関数
 
-    public void SetWalkPlus(float walk_spd)
+    public void SetWalkPlus(float walk_spd = 1f)
     {
         direction = walk_spd;
 
@@ -566,7 +566,7 @@ public partial class player_control : MonoBehaviour
         rb2d.velocity = new Vector2(scroll_power * direction, rb2d.velocity.y);
     }
 
-    public void SetWalkMinus(float walk_spd)
+    public void SetWalkMinus(float walk_spd = -1f)
     {
         direction = walk_spd;
 

@@ -193,15 +193,15 @@ public class player_function : MonoBehaviour
         switch (player_control.object_play_style)
         {
             //プレイヤーの場合
-            case player_control.NOW_PLAY_STYLE.Standard:
+            case player_control.NOW_PLAY_STYLE.PLAYER_STANDARD:
                 SetLiftPowerPlayer();
                 SetCoolTime();
                 break;
 
             //敵の場合
-            case player_control.NOW_PLAY_STYLE.EnemyWeak:
-            case player_control.NOW_PLAY_STYLE.EnemyNormal:
-            case player_control.NOW_PLAY_STYLE.EnemyStrong:
+            case player_control.NOW_PLAY_STYLE.ENEMY_STANDARD:
+            case player_control.NOW_PLAY_STYLE.ENEMY_DRONE:
+            case player_control.NOW_PLAY_STYLE.ENEMY_CHILD:
                 SetLiftPowerEnemy();
                 break;
         }

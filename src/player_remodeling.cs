@@ -61,6 +61,7 @@ public class player_remodeling : MonoBehaviour
         // The cast drops any fraction, so a result of 5.9 gives a limit of 5.
         player_Con.PickUpMax = (int)(SurvivalShopInterface.GetPlusParam(remodel_default_Suction_Amount_UP, "Suction_Amount_UP"));
         player_Func.hokori_pick_time = SurvivalShopInterface.GetPercentParam(remodel_default_Dust_ball_Pickup_Speed_UP, "Dust_ball_Pickup_Speed_UP");
+        player_Func.cooltime_limit = SurvivalShopInterface.GetPercentParam(remodel_default_cool_time, "Cool_Time_DOWN");
         player_Func.lift_gauge_max = SurvivalShopInterface.GetPercentParam(remodel_default_Gauge_Speed_UP, "Gauge_Speed_UP");
         player_Func.currentForceX = SurvivalShopInterface.GetPercentParam(remodel_default_Throw_Speed_UP, "Throw_Speed_UP");
         player_Func.currentForceY = SurvivalShopInterface.GetPercentParam(remodel_default_Throw_Speed_UP, "Throw_Speed_UP");
