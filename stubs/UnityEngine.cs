@@ -342,6 +342,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Whether an object belongs to a prefab rather than to the scene.</summary>
+        public static bool IsPrefab(GameObject go)
+        {
+            return go.transform.root.gameObject.m_IsAsset;
+        }
+
         /// <summary>Makes a prefab: an object outside the scene that only serves as an original for Instantiate.</summary>
         public static GameObject Prefab(string name, params Type[] components)
         {

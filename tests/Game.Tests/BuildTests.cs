@@ -1,4 +1,3 @@
-using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -10,13 +9,13 @@ namespace Game.Tests
         [Fact]
         public void FirstScreenToggleSwitchesBetweenTutorialAndMenu()
         {
-            Engine.Reset();
-            SceneManagementInterface.NEXT_SCEAN before = SceneManagementInterface.GetNextScean();
+            SceneManagementInterface.SetInterfaceChangeNextScean("FIRST_SCEAN");
             SceneManagementInterface.SetChangeFirstNextScean();
-            SceneManagementInterface.NEXT_SCEAN after = SceneManagementInterface.GetNextScean();
-            Assert.NotEqual(before, after);
+            Assert.Equal(SceneManagementInterface.NEXT_SCEAN.TUTORIAL_SCEAN, SceneManagementInterface.GetNextScean());
             SceneManagementInterface.SetChangeFirstNextScean();
-            Assert.Equal(before, SceneManagementInterface.GetNextScean());
+            Assert.Equal(SceneManagementInterface.NEXT_SCEAN.SELECT_SCEAN, SceneManagementInterface.GetNextScean());
+            SceneManagementInterface.SetChangeFirstNextScean();
+            Assert.Equal(SceneManagementInterface.NEXT_SCEAN.TUTORIAL_SCEAN, SceneManagementInterface.GetNextScean());
         }
     }
 }
