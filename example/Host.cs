@@ -21,15 +21,24 @@ public static class Host
     {
         get
         {
-            for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+            // From the running program, else from this source file (builds with --artifacts-path).
+            foreach (string start in new[] { AppContext.BaseDirectory, Source() })
             {
-                if (File.Exists(Path.Combine(d.FullName, "data", "Entity_TextList.json")))
+                for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
                 {
-                    return Path.Combine(d.FullName, "data");
+                    if (File.Exists(Path.Combine(d.FullName, "data", "Entity_TextList.json")))
+                    {
+                        return Path.Combine(d.FullName, "data");
+                    }
                 }
             }
             throw new DirectoryNotFoundException("data/");
         }
+    }
+
+    static string Source([System.Runtime.CompilerServices.CallerFilePath] string path = "")
+    {
+        return Path.GetDirectoryName(path);
     }
 
     /// <summary>Starts play from nothing: a clean engine, the project's layers, a keyboard.</summary>
@@ -110,7 +119,7 @@ public static class Host
     }
 
     /// <summary>Gives every empty serialized field of art, sound or UI a blank placeholder: art
-    /// and sound are blank assets, UI parts are child objects named after the field.</summary>
+    /// and sound are blank assets, UI parts are child objects named after the field; lists are empty.</summary>
     public static void Fill(Component component)
     {
         for (Type t = component.GetType(); t != null && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
@@ -143,6 +152,11 @@ public static class Host
             a.SetValue(Blank(type.GetElementType(), name, owner), 0);
             return a;
         }
+        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
+        {
+            // Unity's serializer never leaves a serialized list null.
+            return Activator.CreateInstance(type);
+        }
         if (type == typeof(Text) || type == typeof(Image) || type == typeof(Button) || type == typeof(Slider) || type == typeof(TMP_Text) || type == typeof(TextMeshProUGUI))
         {
             Type make = type == typeof(TMP_Text) ? typeof(TextMeshProUGUI) : type;
@@ -166,8 +180,9 @@ public static class Host
     {
         Hub<PlayerInterface>(c =>
         {
-            Set(c, "player_colors", Enumerable.Range(0, 4).Select(i => new Color(i == 0 ? 1 : 0, i == 1 ? 1 : 0, i == 2 ? 1 : 0, 1)).ToList());
-            Set(c, "player_colors_arufa", Enumerable.Range(0, 4).Select(i => Color.white).ToList());
+            // Four players and the enemy (id 4).
+            Set(c, "player_colors", Enumerable.Range(0, 5).Select(i => new Color(i == 0 ? 1 : 0, i == 1 ? 1 : 0, i == 2 ? 1 : 0, 1)).ToList());
+            Set(c, "player_colors_arufa", Enumerable.Range(0, 5).Select(i => Color.white).ToList());
         });
         Hub<NewControllInterface>(c =>
         {
@@ -201,10 +216,26 @@ public static class Host
         Hub<NCMBSettingInterface>(c => { });
     }
 
-    /// <summary>The controller setup canvas that NewControllInterface opens.</summary>
+    /// <summary>The controller setup canvas that NewControllInterface opens: a panel of one tile per
+    /// player ("PlayerContorolImage"), each with its buttons (an Animator and an "Image" each).</summary>
     public static GameObject ControlCanvas()
     {
-        GameObject canvas = Prefab("ControlCanvas", typeof(UI_controllSelect));
+        GameObject canvas = Prefab("ControlCanvas", typeof(RectTransform), typeof(UI_controllSelect));
+        GameObject panel = Make("Panel", canvas.transform, typeof(RectTransform));
+        string[] buttons = { "WestImage", "SouthImage", "EastImage", "LeftImage", "RightImage", "DownImage", "UpImage", "LImage", "RImage", "ESCImage" };
+        for (int i = 0; i < PlayerInterface.GetPlayerMaxNumbers(); i++)
+        {
+            GameObject tile = Make("PlayerContorolImage" + (i + 1), panel.transform, typeof(RectTransform), typeof(Image), typeof(AudioSource), typeof(UI_controllSelect_image));
+            GameObject parent = Make("Buttons", tile.transform, typeof(RectTransform));
+            foreach (string button in buttons)
+            {
+                Make("Image", Make(button, parent.transform, typeof(RectTransform), typeof(Animator)).transform, typeof(RectTransform), typeof(Image));
+            }
+            UI_controllSelect_image image = tile.GetComponent<UI_controllSelect_image>();
+            Set(image, "playernumber", i);
+            image.Button_parent_object = new[] { parent };
+            Fill(image);
+        }
         return canvas;
     }
 

@@ -51,6 +51,7 @@ public class ESL_LeaderboardEntryUI : MonoBehaviour {
 		RankText.text = "-";
 		PlayerNameText.text = "-";
 		ScoreText.text = (0).ToString();
+		score_string = (0).ToString();
 	}
 
 	/// <summary>

@@ -44,6 +44,8 @@ public class Select_Start_panel : MonoBehaviour
     // Start is called before the first frame update
     private void Start()
     {
+        SetUpdateData();
+
         // Any language except "eg" uses the Japanese title image.
         if (GetLanguageString() == "eg")
         {
@@ -60,8 +62,6 @@ public class Select_Start_panel : MonoBehaviour
 
         //テキスト変換
         start_text.text = TextInterface.GetTitleSceneTextName("Title_start");
-
-        SetUpdateData();
     }
 
     //固定Update

@@ -421,7 +421,7 @@ public class SurvivalShopInterface : MonoBehaviour
             // to the same stage. The list is cleared first by the caller.
             do
             {
-                spawnStageCount = SurvivalStageInterface.GetClearedStageList(false,true)[UnityEngine.Random.Range(0, SurvivalStageInterface.GetClearedStageList(false, true).Count)];
+                spawnStageCount = SurvivalStageInterface.GetClearedStageList(false,PlayerInterface.IsSurvivalLastDecision())[UnityEngine.Random.Range(0, SurvivalStageInterface.GetClearedStageList(false, PlayerInterface.IsSurvivalLastDecision()).Count)];
             } while (spawn_Stage_count_list.Contains(spawnStageCount));
             spawn_Stage_count_list.Add(spawnStageCount);
         }

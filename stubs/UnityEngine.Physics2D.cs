@@ -436,6 +436,7 @@ namespace UnityEngine
                 body.Step(dt);
             }
             List<Collider2D> all = Active();
+            Resolve(all);
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
             {
@@ -465,6 +466,36 @@ namespace UnityEngine
             }
             contacts.Clear();
             contacts.UnionWith(now);
+        }
+
+        /// <summary>The one collision response: a dynamic body's solid collider that sinks into a
+        /// static solid collider is pushed back out along the shallower axis and stops moving into it.</summary>
+        static void Resolve(List<Collider2D> all)
+        {
+            foreach (Collider2D a in all)
+            {
+                Rigidbody2D body = a.attachedRigidbody;
+                if (a.isTrigger || body == null || body.bodyType != RigidbodyType2D.Dynamic || !body.simulated)
+                {
+                    continue;
+                }
+                foreach (Collider2D b in all)
+                {
+                    if (b.isTrigger || b.attachedRigidbody != null || !a.Overlaps(b))
+                    {
+                        continue;
+                    }
+                    Bounds x = a.bounds;
+                    Bounds y = b.bounds;
+                    Vector2[] pushes = { new Vector2(0f, y.max.y - x.min.y), new Vector2(0f, y.min.y - x.max.y), new Vector2(y.max.x - x.min.x, 0f), new Vector2(y.min.x - x.max.x, 0f) };
+                    Vector2 push = pushes.OrderBy(p => p.magnitude).First();
+                    body.transform.position += (Vector3)push;
+                    if (Vector2.Dot(body.velocity, push) < 0f)
+                    {
+                        body.velocity = push.x == 0f ? new Vector2(body.velocity.x, 0f) : new Vector2(0f, body.velocity.y);
+                    }
+                }
+            }
         }
 
         static void Send(Collider2D a, Collider2D b, string phase)

@@ -110,6 +110,8 @@ namespace UnityEngine
             Time.unscaledDeltaTime = frame;
             Time.unscaledTime += frame;
             Time.realtimeSinceStartup += frame;
+            // What the host destroyed while building a scene is gone before the scene's first frame.
+            RunDestroyQueue(false);
             RunStarts();
             fixedAccumulator += frame * Time.timeScale;
             while (Time.fixedDeltaTime > 0 && fixedAccumulator >= Time.fixedDeltaTime - 1e-6)
@@ -1618,6 +1620,11 @@ namespace UnityEngine
         {
             parameters[name] = true;
             string baseName = gameObject.name.Replace("(Clone)", "");
+            // A state has no transition to itself: a trigger for the state now playing does not restart it.
+            if (frames > 0 && state == baseName + "_" + name)
+            {
+                return;
+            }
             Play(baseName + "_" + name);
         }
 

@@ -4,11 +4,12 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class BuildTests
+    public class BuildTests : GameTest
     {
         [Fact]
         public void FirstScreenToggleSwitchesBetweenTutorialAndMenu()
         {
+            Host.Hubs();
             SceneManagementInterface.SetInterfaceChangeNextScean("FIRST_SCEAN");
             SceneManagementInterface.SetChangeFirstNextScean();
             Assert.Equal(SceneManagementInterface.NEXT_SCEAN.TUTORIAL_SCEAN, SceneManagementInterface.GetNextScean());

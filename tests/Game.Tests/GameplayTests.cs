@@ -1,0 +1,105 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Issue 21: players move, inhale and throw; objects fly, hit and rest; enemies act.</summary>
+    public class GameplayTests : GameTest
+    {
+        static void Battle()
+        {
+            PlayScene.Build(PlayerInterface.NOW_MODE.Battle);
+            PlayScene.StartPlay();
+        }
+
+        [Fact]
+        public void PlayerWalksRightOnTheStickAndJumpsOnJump()
+        {
+            Battle();
+            GameObject player = PlayScene.Player(0);
+            Vector3 start = player.transform.position;
+
+            PlayScene.Pads[0].Set("leftStick", new Vector2(1f, 0f));
+            Engine.Step(30);
+            PlayScene.Pads[0].Set("leftStick", Vector2.zero);
+            Assert.True(player.transform.position.x > start.x + 3f, "walked to " + player.transform.position);
+            Assert.True(player.GetComponent<player_control>().IsRight());
+            Assert.Equal(start.y, player.transform.position.y, 2);
+
+            Engine.Step(30);
+            PlayScene.Pads[0].Set("buttonSouth", 1f);
+            Engine.Step(10);
+            PlayScene.Pads[0].Set("buttonSouth", 0f);
+            Assert.True(player.transform.position.y > start.y + 2f, "jumped to " + player.transform.position);
+            StepUntil(() => player.GetComponent<Rigidbody2D>().velocity.y == 0f && player.transform.position.y < start.y + 0.01f, 300);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void SmallObjectInFrontIsInhaledThrownOnFireAndDamagesTheOtherPlayer()
+        {
+            Battle();
+            GameObject player = PlayScene.Player(0);
+            GameObject can = PlayScene.Place("Can", player.transform.position + new Vector3(0.5f, -0.5f, 0f));
+            player_function function = player.GetComponent<player_function>();
+            StepUntil(() => function.pick_object_now_dictionary.Count == 1, 30);
+            Assert.False(can.activeInHierarchy);
+
+            PlayScene.Pads[0].Set("leftStick", new Vector2(1f, 0f));
+            PlayScene.Pads[0].Set("buttonWest", 1f);
+            Engine.Step(3);
+            PlayScene.Pads[0].Set("buttonWest", 0f);
+            StepUntil(() => can.GetComponent<bullet_control>().object_bullet_mode == bullet_control.NOW_BULLET_MODE.Bullet, 10);
+            PlayScene.Pads[0].Set("leftStick", Vector2.zero);
+            Assert.Empty(function.pick_object_now_dictionary);
+            Assert.Equal(0, can.GetComponent<bullet_control>().GetId());
+            Assert.True(can.GetComponent<Rigidbody2D>().velocity.x > 10f, "flies at " + can.GetComponent<Rigidbody2D>().velocity);
+
+            // The battle score counts the damage each player deals.
+            StepUntil(() => ScoreInterface.GetRoundPlayerDamages()[0] > 0f, 120);
+            Assert.Equal(0f, ScoreInterface.GetRoundPlayerDamages()[1]);
+            Assert.Equal(bullet_control.NOW_BULLET_MODE.Cartridge, can.GetComponent<bullet_control>().object_bullet_mode);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void ObjectComingToRestOnAnotherObjectDoesNotThrow()
+        {
+            Battle();
+            GameObject lower = PlayScene.Place("Desk", new Vector3(0f, 10f, 0f));
+            Host.Set(lower.GetComponent<bullet_control>(), "start_static_field", true);
+            GameObject upper = PlayScene.Place("Desk", new Vector3(0f, 13.2f, 0f));
+            upper.transform.SetParent(lower.transform);
+            Engine.Step(2);
+            Assert.True(lower.GetComponent<bullet_control>().IsStatic());
+
+            StepUntil(() => upper.GetComponent<Rigidbody2D>().bodyType == RigidbodyType2D.Static, 120);
+            Assert.Equal(Bullet_platform.NOW_TOUCH_MODE.Platform, upper.GetComponentInChildren<Bullet_platform>().now_touch_mode);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void EnemyTurnsTowardThePlayerOnItsLeftAndMovesLeft()
+        {
+            Battle();
+            GameObject enemy = Object.Instantiate(PlayScene.EnemyPrefab(), new Vector3(8f, 1f, 0f), Quaternion.identity);
+            // The stage list starts its second enemy on pattern row 1, "Run_Player".
+            enemy.GetComponent<Enemy_control>().SetSheetDefaultNumber(1);
+            Assert.True(enemy.transform.localScale.x > 0f);
+
+            // 2P (x 3) is the nearest player: the enemy turns to it during its phase pause, then runs to it.
+            Engine.Step(5);
+            Assert.True(enemy.transform.localScale.x < 0f);
+            Assert.Equal(8f, enemy.transform.position.x);
+            float rightmost = 8f;
+            for (int i = 0; i < 150 && enemy.transform.position.x > 4f; i++)
+            {
+                Engine.Step(1);
+                rightmost = Mathf.Max(rightmost, enemy.transform.position.x);
+            }
+            Assert.True(enemy.transform.position.x <= 4f, "enemy at " + enemy.transform.position);
+            Assert.Equal(8f, rightmost);
+            NoExceptions();
+        }
+    }
+}
