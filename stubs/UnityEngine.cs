@@ -100,6 +100,9 @@ namespace UnityEngine
             Physics2D.gravity = new Vector2(0f, -9.81f);
             SceneManagement.SceneManager.Reset();
             Application.quitRequested = false;
+            Input.axes.Clear();
+            Screen.SetResolution(1920, 1080, true);
+            Debug.Messages.Clear();
             InputSystem.InputSystem.Reset();
         }
 

@@ -82,6 +82,9 @@ namespace Game.Tests
             PlayerInterface.SetPlayMode(PlayerInterface.NOW_MODE.Title);
             Host.TitleScene();
             UnityEngine.InputSystem.Gamepad pad = UnityEngine.InputSystem.InputSystem.AddDevice<UnityEngine.InputSystem.Gamepad>();
+            StepUntil(() => !SceneManagementInterface.IsSceneAnimator());
+            // The first run's controller screen is finished, with the pad as player 1.
+            Object.FindObjectOfType<UI_controllSelect>().SetSelectPlayerInput();
             NewControllInterface.SetSelectAllControllerAfter(0, "Gamepad", pad);
             StepUntil(() => !SceneManagementInterface.IsSceneAnimator());
             Engine.Step(5);

@@ -55,6 +55,11 @@ namespace Game.Tests
             {
                 Objects[row.Name] = ObjectPrefab(row);
             }
+            foreach (GameObject o in Objects.Values)
+            {
+                // What a scattering object throws: the inspector list holds a small object.
+                Host.Set(o.GetComponent<Bullet_function>(), "Attack_spawn_objects", new List<GameObject> { Objects["Paper_ball"] });
+            }
             GameObject drone = DronePrefab();
             Canvas = BattleCanvas(drone);
             Score = ScoreHub(Canvas.GetComponent<CanvasBattleInterface>()).gameObject;

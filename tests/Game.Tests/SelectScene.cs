@@ -1,6 +1,4 @@
 using System;
-using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -123,52 +121,11 @@ namespace Game.Tests
         {
             return ((Text)Host.Get(Config, field)).text;
         }
-
-        /// <summary>A new run of the game: every static of the project back to its first value (a
-        /// test run keeps them from test to test, a game start does not).</summary>
-        public static void Restart()
-        {
-            foreach (Type t in typeof(SceneManagementInterface).Assembly.GetTypes())
-            {
-                if (t.IsGenericTypeDefinition || t.Name.Contains("<"))
-                {
-                    continue;
-                }
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (!f.IsLiteral && !f.IsInitOnly)
-                    {
-                        f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                    }
-                }
-                if (t.TypeInitializer != null)
-                {
-                    // The field initializers run again (reflection's Invoke does not rerun a type initializer).
-                    DynamicMethod rerun = new DynamicMethod("Rerun", null, Type.EmptyTypes, t.Module, true);
-                    ILGenerator il = rerun.GetILGenerator();
-                    il.Emit(OpCodes.Call, t.TypeInitializer);
-                    il.Emit(OpCodes.Ret);
-                    rerun.Invoke(null, null);
-                }
-            }
-        }
     }
 
     /// <summary>Tests that start a fresh run of the game in a menu scene.</summary>
-    public abstract class SelectTest : MenuTest, IDisposable
+    public abstract class SelectTest : MenuTest
     {
-        protected SelectTest()
-        {
-            SelectScene.Restart();
-        }
-
-        public void Dispose()
-        {
-            SelectScene.Restart();
-            Input.axes.Clear();
-            Screen.SetResolution(1920, 1080, true);
-        }
-
         /// <summary>Starts in "SelectScene"; every later scene holds the hubs.</summary>
         protected static SelectScene OpenSelect()
         {

@@ -62,8 +62,7 @@ namespace Game.Tests
             Assert.Equal(-10f, AudioInterface.GetAudioVolume("UI_SE_vol"));
 
             // The game starts again: a fresh engine and mixer, the same save file.
-            Host.Boot();
-            SelectScene.Restart();
+            Launch();
             s = OpenConfig();
             Assert.Equal(-20f, AudioInterface.GetAudioVolume("BGM_vol"));
             Assert.Equal(-10f, AudioInterface.GetAudioVolume("SE_vol"));

@@ -23,7 +23,7 @@ namespace Game.Tests
         /// <summary>Steps until the visit's items are in and the player is remodelled.</summary>
         static void Enter()
         {
-            StepUntil(() => !SceneManagementInterface.IsSceneAnimator() && SurvivalScene.Items().Count == 5 && PlayScene.Player(0).GetComponent<player_remodeling>() != null);
+            SurvivalScene.Until(() => !SceneManagementInterface.IsSceneAnimator() && SurvivalScene.Items().Count == 5 && PlayScene.Player(0).GetComponent<player_remodeling>() != null);
             Engine.Step(2);
         }
 
@@ -53,7 +53,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShopRollsFiveItemsAndAGateAndEachVisitTakesOnePick()
+        public void TheShopRollsFiveItemsAndAGateAndOnePickPerVisitTakesEffect()
         {
             Enter();
             Assert.Equal(5, SurvivalScene.Items().Count);
@@ -66,7 +66,7 @@ namespace Game.Tests
             Pick("Attack_UP");
             Assert.Equal(1, SurvivalShopInterface.GetStutas()["Attack_UP"]);
             Assert.Equal(2.16f, SurvivalShopInterface.GetSurvivalDamage(0, 2f), 3);
-            StepUntil(() => SurvivalScene.Shown("LeftPanel").Count > 0, 300);
+            SurvivalScene.Until(() => SurvivalScene.Shown("LeftPanel").Count > 0, 300);
             Assert.Equal(new[] { "item_Attack_UP" }, SurvivalScene.Shown("LeftPanel"));
 
             // A second item touched in the same visit is refused.

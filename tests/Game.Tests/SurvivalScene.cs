@@ -18,7 +18,7 @@ namespace Game.Tests
         /// <summary>Mobs per survival sheet (each sheet also has one boss).</summary>
         public static int Mobs = 3;
 
-        /// <summary>Builds the scene named by the active scene, in the mode the menus left.</summary>
+        /// <summary>Builds the named survival scene in the mode the scene change set; it goes live on the next step.</summary>
         public static void Build(PlayerInterface.NOW_MODE mode, string scene, int players = 1)
         {
             PlayScene.Build(mode, scene, players);
@@ -77,13 +77,24 @@ namespace Game.Tests
             };
         }
 
+        /// <summary>Steps until the condition holds; stops at the first exception of the project's code.</summary>
+        public static void Until(Func<bool> condition, int frames = 1200)
+        {
+            for (int i = 0; i < frames && !condition() && Engine.Exceptions.Count == 0; i++)
+            {
+                Engine.Step();
+            }
+            Xunit.Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+            Xunit.Assert.True(condition(), "condition not reached in " + frames + " frames");
+        }
+
         /// <summary>Plays the stage as a player does: a can thrown by player 1 at each mob's breakable
         /// core once it takes hits, and at the boss's core, until the result screen offers its choice.
         /// Returns the run's score at the boss's fall (before the result's bonuses).</summary>
         public static double Fight()
         {
             double before = -1;
-            for (int frame = 0; frame < 6000 && !Results().gameObject.activeSelf; frame++)
+            for (int frame = 0; frame < 6000 && !Results().gameObject.activeSelf && Engine.Exceptions.Count == 0; frame++)
             {
                 Engine.Step();
                 if (before < 0 && ScoreInterface.now_battlescene_mode == ScoreInterface.NOW_BATTLESCENE_MODE.Result)
@@ -106,6 +117,7 @@ namespace Game.Tests
                     }
                 }
             }
+            Xunit.Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
             Xunit.Assert.True(Results().gameObject.activeSelf, "the stage did not end");
             return before;
         }
@@ -254,13 +266,15 @@ namespace Game.Tests
         static void Enemies()
         {
             Enemy_Stage_List list = (Enemy_Stage_List)Host.Get(SceneManagementInterface.instance, "enemy_Stage_List");
+            GameObject mob = Enemy("Office_enemy_drone");
+            GameObject boss = Enemy("Office_enemy_box_car");
             foreach (Enemy_Stage_List.Survival_Sheet sheet in list.Survival_sheets)
             {
-                sheet.mob_list = Enumerable.Range(0, Mobs).Select(i => Enemy("Office_enemy_drone")).ToList();
-                sheet.boss_middle_list = new List<GameObject> { Enemy("Office_enemy_box_car") };
-                sheet.boss_big_list = new List<GameObject> { Enemy("Office_enemy_box_car") };
+                sheet.mob_list = Enumerable.Repeat(mob, Mobs).ToList();
+                sheet.boss_middle_list = new List<GameObject> { boss };
+                sheet.boss_big_list = new List<GameObject> { boss };
             }
-            list.survival_endroll_sheet.mob_list = new List<GameObject> { Enemy("Office_enemy_drone") };
+            list.survival_endroll_sheet.mob_list = new List<GameObject> { mob };
         }
 
         /// <summary>An enemy: the player body with Enemy_control on its Entity_EnemyAllPatterm sheet, and the breakable core child "back_enemy_function".</summary>

@@ -27,14 +27,14 @@ namespace Game.Tests
         /// <summary>Steps until the shop's items and gates are in.</summary>
         static void Shop()
         {
-            StepUntil(() => SceneManager.GetActiveScene().name == "StageSurvivalShop" && !SceneManagementInterface.IsSceneAnimator() && SurvivalScene.Items().Count == 5 && SurvivalScene.Gates().Count > 0);
+            SurvivalScene.Until(() => SceneManager.GetActiveScene().name == "StageSurvivalShop" && !SceneManagementInterface.IsSceneAnimator() && SurvivalScene.Items().Count == 5 && SurvivalScene.Gates().Count > 0);
         }
 
         /// <summary>Walks the player into the first gate; returns the stage it leads to, once loaded.</summary>
         static string Warp()
         {
             PlayScene.Player(0).transform.position = SurvivalScene.Gates()[0].transform.position;
-            StepUntil(() => SceneManager.GetActiveScene().name != "StageSurvivalShop");
+            SurvivalScene.Until(() => SceneManager.GetActiveScene().name != "StageSurvivalShop");
             return SceneManager.GetActiveScene().name;
         }
 
@@ -79,19 +79,19 @@ namespace Game.Tests
             Assert.Equal(new List<int> { Index(first), Index(second) }, best.Survival_clear_stage_list);
 
             SurvivalScene.Results().SetToNext();
-            StepUntil(() => SceneManager.GetActiveScene().name == "StageSurvivalEndroll" && !SceneManagementInterface.IsSceneAnimator());
+            SurvivalScene.Until(() => SceneManager.GetActiveScene().name == "StageSurvivalEndroll" && !SceneManagementInterface.IsSceneAnimator());
             Assert.Equal(PlayerInterface.NOW_MODE.SurvivalEnding, PlayerInterface.GetPlayMode());
             UI_SurvivalEndingCanvas roll = Object.FindObjectOfType<UI_SurvivalEndingCanvas>();
             Assert.Equal(TextInterface.GetTitleAllStaffrollText(), ((TMPro.TMP_Text)Host.Get(roll, "Staff_roll_text")).text);
             Assert.Equal(SurvivalStageInterface.GetSurvivalScoreText(50, score), ((TMPro.TMP_Text)Host.Get(Host.Get(roll, "score_Panel"), "score_text")).text);
 
             roll.SetSceneChangeFromEndroll();
-            StepUntil(() => SceneManager.GetActiveScene().name == "TrialThankyou" && !SceneManagementInterface.IsSceneAnimator());
+            SurvivalScene.Until(() => SceneManager.GetActiveScene().name == "TrialThankyou" && !SceneManagementInterface.IsSceneAnimator());
             Assert.Equal(TextInterface.GetTitleSceneTextName("Thanks_thankyou"), ((TMPro.TMP_Text)Host.Get(Object.FindObjectOfType<Canvas_UI_Thanks>(), "Thanks_Text")).text);
             Assert.NotNull(Object.FindObjectOfType<Survival_Score_Panel>());
 
             PlayScene.Pads[0].Set("start", 1f);
-            StepUntil(() => SceneManager.GetActiveScene().name == "FirstTitleScene");
+            SurvivalScene.Until(() => SceneManager.GetActiveScene().name == "FirstTitleScene");
             Assert.Equal(0, SurvivalStageInterface.GetSurvivalRobotCount());
             Assert.Equal(score, SaveDataInterface.GetLoadSurvivalRankingData("FIFTY_MODE", 1)[0].Survival_score_point);
             NoExceptions();
@@ -112,10 +112,10 @@ namespace Game.Tests
             Warp();
 
             // One mob falls, then the enemy's throws take the player's whole life.
-            StepUntil(() => ScoreInterface.IsBattlePlayingNow() && Object.FindObjectsOfType<enemy_child_unstable>().Any(c => (float)Host.Get(c, "function_time") < 0f));
+            SurvivalScene.Until(() => ScoreInterface.IsBattlePlayingNow() && Object.FindObjectsOfType<enemy_child_unstable>().Any(c => (float)Host.Get(c, "function_time") < 0f));
             SurvivalScene.Throw(0, Object.FindObjectsOfType<enemy_child_unstable>().First(c => (float)Host.Get(c, "function_time") < 0f).transform.position);
-            StepUntil(() => SurvivalStageInterface.GetSurvivalRobotCount() == 5);
-            for (int frame = 0; frame < 3000 && !SurvivalScene.Results().gameObject.activeSelf; frame++)
+            SurvivalScene.Until(() => SurvivalStageInterface.GetSurvivalRobotCount() == 5);
+            for (int frame = 0; frame < 3000 && !SurvivalScene.Results().gameObject.activeSelf && Engine.Exceptions.Count == 0; frame++)
             {
                 if (frame % 5 == 0 && ScoreInterface.IsBattlePlayingNow())
                 {

@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -11,6 +14,40 @@ namespace Game.Tests
         protected GameTest()
         {
             ES3.Folder = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N"));
+            Launch();
+        }
+
+        /// <summary>A new launch of the game on the same save: a clean engine, the services'
+        /// stores emptied, and every static of the project back to its first value (a test run
+        /// keeps them from test to test, a game start does not).</summary>
+        protected static void Launch()
+        {
+            foreach (Type t in typeof(SceneManagementInterface).Assembly.GetTypes())
+            {
+                if (t.IsGenericTypeDefinition || t.Name.Contains("<"))
+                {
+                    continue;
+                }
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsLiteral && !f.IsInitOnly)
+                    {
+                        f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                    }
+                }
+                if (t.TypeInitializer != null)
+                {
+                    // The field initializers run again (reflection's Invoke does not rerun a type initializer).
+                    DynamicMethod rerun = new DynamicMethod("Rerun", null, Type.EmptyTypes, t.Module, true);
+                    ILGenerator il = rerun.GetILGenerator();
+                    il.Emit(OpCodes.Call, t.TypeInitializer);
+                    il.Emit(OpCodes.Ret);
+                    rerun.Invoke(null, null);
+                }
+            }
+            NCMB.NCMBObject.ResetStore();
+            EasySteamLeaderboard.EasySteamLeaderboards.ResetBoards();
+            Steamworks.SteamUserStats.ResetAllStats(true);
             Host.Boot();
         }
 
