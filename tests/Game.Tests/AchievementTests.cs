@@ -14,9 +14,7 @@ namespace Game.Tests
         /// <summary>The hubs of a scene after the controller setup, with nothing granted yet.</summary>
         public AchievementTests()
         {
-            SteamUserStats.ResetAllStats(true);
             Host.Hubs();
-            ((List<string>)Host.Get(AchievementsInterface.instance, "achievement_list")).Clear();
             Host.Set(NewControllInterface.instance, "first_input_field", true);
             PlayerInterface.SetPlayerNumbers(1);
         }

@@ -112,7 +112,6 @@ namespace Game.Tests
         [Fact]
         public void OlderReadersReadTheirInputManagerNamesAndAreNeutralDuringATransition()
         {
-            Input.axes.Clear();
             Input.axes["Submit 1"] = 1f;
             Input.axes["Jump 1"] = 1f;
             Input.axes["Fire 1"] = 1f;
@@ -125,7 +124,6 @@ namespace Game.Tests
 
             StepUntil(() => !SceneManagementInterface.IsSceneAnimator());
             Assert.Equal(new object[] { true, true, true, 0.5f, -1f }, Read());
-            Input.axes.Clear();
             NoExceptions();
         }
 

@@ -9,26 +9,11 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Steam leaderboards (issue 14): uploads from play and the browser Select_leaderboad.</summary>
-    public class LeaderboardTests : GameTest, System.IDisposable
+    public class LeaderboardTests : GameTest
     {
         public LeaderboardTests()
         {
-            EasySteamLeaderboards.ResetBoards();
             Machine("Tester");
-        }
-
-        public void Dispose()
-        {
-            Restore();
-        }
-
-        /// <summary>Puts back the static play settings these tests change (they outlive a test).</summary>
-        internal static void Restore()
-        {
-            SurvivalMode(50, 1);
-            PlayerInterface.SetScoreDefaultDifficultyMode(PlayerInterface.NOW_DIFFICULTY_MODE.NORMAL);
-            SceneManagementInterface.SetStoryBreakNumber(0);
-            SteamFriends.PersonaName = null;
         }
 
         /// <summary>One player's machine: the scene's hubs, started with that Steam persona.</summary>

@@ -8,18 +8,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Online survival ranking on NCMB, the local top 10 and the rank tools (issue 15).</summary>
-    public class RankingTests : GameTest, System.IDisposable
+    public class RankingTests : GameTest
     {
-        public RankingTests()
-        {
-            NCMBObject.ResetStore();
-        }
-
-        public void Dispose()
-        {
-            LeaderboardTests.Restore();
-        }
-
         /// <summary>A player's machine in the 50-robot, one-player survival mode.</summary>
         static void Machine(string persona)
         {

@@ -41,6 +41,13 @@ namespace Game.Tests
             Background();
 
             // The result canvas's choice panel: a pause panel whose next button goes on.
+            Canvas_UI_pause pause = ResultChoice();
+            ((Button)Host.Get(pause, "next_button")).onClick.AddListener(pause.SetToNext);
+        }
+
+        /// <summary>The result canvas's choice panel (a pause panel, "Story_Select_Object").</summary>
+        public static Canvas_UI_pause ResultChoice()
+        {
             GameObject select = Host.Make("Story_Select_Object", PlayScene.Find("Round_object").transform, typeof(RectTransform), typeof(AudioSource), typeof(EventSystemControl), typeof(Canvas_UI_pause));
             Canvas_UI_pause pause = select.GetComponent<Canvas_UI_pause>();
             foreach (string button in new[] { "start_button", "next_button" })
@@ -49,7 +56,7 @@ namespace Game.Tests
             }
             Host.Fill(pause);
             select.SetActive(false);
-            ((Button)Host.Get(pause, "next_button")).onClick.AddListener(pause.SetToNext);
+            return pause;
         }
 
         /// <summary>The stage background (Canvas_back_ground) and, under the camera (its animator),

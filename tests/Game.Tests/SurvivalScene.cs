@@ -153,14 +153,7 @@ namespace Game.Tests
         /// <summary>The result canvas's choice panel (a pause panel, "Story_Select_Object"), whose next button goes on.</summary>
         static void Select()
         {
-            GameObject select = Host.Make("Story_Select_Object", PlayScene.Find("Round_object").transform, typeof(RectTransform), typeof(AudioSource), typeof(EventSystemControl), typeof(Canvas_UI_pause));
-            Canvas_UI_pause pause = select.GetComponent<Canvas_UI_pause>();
-            foreach (string button in new[] { "start_button", "next_button" })
-            {
-                Host.Set(pause, button, Host.Make(button, select.transform, typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>());
-            }
-            Host.Fill(pause);
-            select.SetActive(false);
+            StoryScene.ResultChoice();
         }
 
         /// <summary>The choice panel of the result canvas.</summary>

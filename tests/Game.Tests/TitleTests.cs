@@ -48,6 +48,7 @@ namespace Game.Tests
             NCMB.NCMBObject.ResetStore();
             EasySteamLeaderboard.EasySteamLeaderboards.ResetBoards();
             Steamworks.SteamUserStats.ResetAllStats(true);
+            Steamworks.SteamFriends.PersonaName = null;
             Host.Boot();
         }
 
