@@ -79,6 +79,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HitOnAnUnstablePartResetsItsParentObjectsFunction()
+        {
+            PlayerInterface.battle_gimmick_mode = PlayerInterface.NOW_GIMMICK_MODE.GIMMICK;
+            Battle();
+            // A static desk overhead whose unstable part hangs into the throw's path at x 0.
+            GameObject desk = PlayScene.Place("Desk", new Vector3(0f, 6f, 0f));
+            Host.Set(desk.GetComponent<bullet_control>(), "start_static_field", true);
+            GameObject part = Host.Make("unstable", desk.transform, typeof(SpriteRenderer), typeof(CapsuleCollider2D), typeof(Bullet_child_unstable));
+            part.transform.localPosition = new Vector3(0f, -5.5f, 0f);
+            part.GetComponent<CapsuleCollider2D>().isTrigger = true;
+            part.GetComponent<CapsuleCollider2D>().size = new Vector2(1f, 2f);
+            part.GetComponent<Bullet_child_unstable>().object_function_mode = Bullet_child_unstable.NOW_FUNCION_MODE.USE_NOT_JOINT;
+            Host.Set(part.GetComponent<Bullet_child_unstable>(), "break_limit", 0);
+            Host.Set(desk.GetComponent<Bullet_function>(), "now_function_count", 5);
+            Engine.Step(420); // the part ignores hits for its first unstable period (6 s)
+
+            GameObject player = PlayScene.Player(0);
+            PlayScene.Place("Can", player.transform.position + new Vector3(0.5f, -0.5f, 0f));
+            StepUntil(() => player.GetComponent<player_function>().pick_object_now_dictionary.Count == 1, 30);
+            PlayScene.Pads[0].Set("leftStick", new Vector2(1f, 0f));
+            PlayScene.Pads[0].Set("buttonWest", 1f);
+            Engine.Step(3);
+            PlayScene.Pads[0].Set("buttonWest", 0f);
+            PlayScene.Pads[0].Set("leftStick", Vector2.zero);
+            StepUntil(() => (int)Host.Get(desk.GetComponent<Bullet_function>(), "now_function_count") == 0, 60);
+            NoExceptions();
+        }
+
+        [Fact]
         public void EnemyTurnsTowardThePlayerOnItsLeftAndMovesLeft()
         {
             Battle();
