@@ -63,26 +63,22 @@ public static class Host
     /// <summary>Sets a serialized field, as the scene file does.</summary>
     public static void Set(object target, string field, object value)
     {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                f.SetValue(target, value);
-                return;
-            }
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
+        Field(target, field).SetValue(target, value);
     }
 
     public static object Get(object target, string field)
+    {
+        return Field(target, field).GetValue(target);
+    }
+
+    static FieldInfo Field(object target, string field)
     {
         for (Type t = target.GetType(); t != null; t = t.BaseType)
         {
             FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
             if (f != null)
             {
-                return f.GetValue(target);
+                return f;
             }
         }
         throw new MissingFieldException(target.GetType().Name, field);
