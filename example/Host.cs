@@ -186,7 +186,7 @@ public static class Host
             input.GetComponent<UnityEngine.InputSystem.PlayerInput>().actions = UnityEngine.InputSystem.InputActionAsset.FromJson(File.ReadAllText(Path.Combine(DataDir, "InputActions.json")));
             Set(c, "input_object", input);
             Set(c, "ControlCanvas_object", ControlCanvas());
-        });
+        }, typeof(UnityEngine.InputSystem.PlayerInputManager));
         Hub<AchievementsInterface>(c =>
         {
             Set(c, "achievement_object", Prefab("AchievementCanvas", typeof(AudioSource), typeof(UI_Achievements_Canvas)));

@@ -40,6 +40,8 @@ namespace Game.Tests
             }
             Engine.Step(30);
             Assert.Equal(new[] { "OK", "OK", "3P" }, Enumerable.Range(0, 3).Select(i => ((Text)Host.Get(Tile(i), "playernumber_text")).text));
+            string[] devices = ((TMPro.TMP_Text)Host.Get(((GameObject)Host.Get(NewControllInterface.instance, "open_ControlCanvas")).GetComponent<UI_controllSelect>(), "device_list_text")).text.Split('\n');
+            Assert.All(pads, pad => Assert.Contains(pad.ToString(), devices));
             Assert.True(NewControllInterface.IsInputField());
             StepUntil(() => !NewControllInterface.IsInputField(), 80);
             pads[0].Set("start", 0f);
