@@ -321,7 +321,7 @@ public class TrialSelectInterface : MonoBehaviour
     /// <param name="language_name"></param>
     public void SetLanguageChoiceChange(string language_name = "jp")
     {
-        SaveDataInterface.SetStringLanguageChange();
+        SaveDataInterface.SaveStringConfigData("Language", language_name);
     }
 
     /// <summary>

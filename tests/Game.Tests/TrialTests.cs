@@ -71,15 +71,17 @@ namespace Game.Tests
 
         /// <summary>Both select shoulders leave the opening; then language, player count and the
         /// trial's mode panel, as the panels' buttons call them.</summary>
-        static void ToModes(TrialSelectInterface menu, int players)
+        static void ToModes(TrialSelectInterface menu, int players, string language = "jp")
         {
             Input.axes["Select L 1"] = 1f;
             Input.axes["Select R 1"] = 1f;
             StepUntil(() => ((GameObject)Host.Get(menu, "select_canvas")).activeSelf);
             Input.axes.Clear();
             Assert.Equal(TextInterface.GetTitleSceneTextName("LanguageChoic_select"), Label("navi_Text").text);
-            menu.SetLanguageChoiceChange("jp");
+            menu.SetLanguageChoiceChange(language);
             menu.SetNextPlayerNumber();
+            Assert.Equal(language, ES3.Load("Language", ""));
+            Assert.Equal(language == "eg" ? "Choose the number of players" : "人数をえらんでね", Label("navi_Text").text);
             for (int i = 1; i < players; i++)
             {
                 menu.SetPlayerNumber(1);
@@ -93,8 +95,7 @@ namespace Game.Tests
         public void LanguageTwoPlayersAndBattleReachStageOfficeInBattleMode()
         {
             TrialSelectInterface menu = OpenTrialMenu();
-            ToModes(menu, 2);
-            Assert.Equal("jp", ES3.Load("Language", ""));
+            ToModes(menu, 2, "eg");
             Assert.Equal(TextInterface.GetTitleSceneTextName("Battle_Text"), Label("Battle_Text").text);
             Assert.True(Label("Battle_Text").transform.parent.GetComponent<Button>().interactable);
 
