@@ -161,9 +161,9 @@ public class AchievementsInterface : MonoBehaviour
     //複数のアチーブメントを手に入れた際の処理
     public static void SetAchievementStandard(string achievement_name)
     {
-        // A name is saved only when its pop-up spawns. A second call for it while a pop-up is up
-        // queues the same name again.
-        if (!SaveDataInterface.IsAchievementsData(achievement_name))
+        // A name is saved only when its pop-up spawns, so a name already waiting in the queue is
+        // not queued again.
+        if (!SaveDataInterface.IsAchievementsData(achievement_name) && !achievement_list.Contains(achievement_name))
         {
             if (instance.achievement_spawned_object == null)
             {

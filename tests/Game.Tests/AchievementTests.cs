@@ -49,6 +49,8 @@ namespace Game.Tests
             AchievementsInterface.SetAchievementStoryWin();
             Assert.True(SaveDataInterface.IsAchievementsData("Virus_Buster"));
             Assert.False(SaveDataInterface.IsAchievementsData("Buddy_Style"));
+            // A second request while Virus_Buster's pop-up is up does not queue Buddy_Style again.
+            AchievementsInterface.SetAchievementStandard("Buddy_Style");
             Assert.Equal(new[] { TextInterface.GetAchievementsName("Virus_Buster"), TextInterface.GetAchievementsName("Buddy_Style") }, Popups());
             Assert.True(ES3.Load("Achievements_Buddy_Style", false));
             Assert.True(OnSteam("Virus_Buster") && OnSteam("Buddy_Style"));
