@@ -1095,7 +1095,8 @@ public class TextInterface : MonoBehaviour
     public static void SetTimeText(int f, Text text)
     {
         // The input is in milliseconds. For example, 3723456 gives h=1, m=2, s=3, ms=456, printed
-        // as "1:2:3.456". The parts are not zero-padded, so 5007 prints as "5.7".
+        // as "1:02:03.456". The milliseconds always take three digits, and a part after another takes
+        // two, so 5007 prints as "5.007" and 61005 as "1:01.005".
         int h = f / 3600000;
         int m = (f % 3600000) / 60000;
         int s = (f % 60000) / 1000;
@@ -1103,15 +1104,15 @@ public class TextInterface : MonoBehaviour
 
         if (h >= 1)
         {
-            text.text = (h + ":" + m + ":" + s + "." + ms).ToString();
+            text.text = (h + ":" + m.ToString("00") + ":" + s.ToString("00") + "." + ms.ToString("000")).ToString();
         }
         else if (m >= 1)
         {
-            text.text = (m + ":" + s + "." + ms).ToString();
+            text.text = (m + ":" + s.ToString("00") + "." + ms.ToString("000")).ToString();
         }
         else
         {
-            text.text = (s + "." + ms).ToString();
+            text.text = (s + "." + ms.ToString("000")).ToString();
         }
     }
 

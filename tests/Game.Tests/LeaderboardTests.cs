@@ -182,7 +182,7 @@ namespace Game.Tests
             browser.SetChangeDifficulty();
             Engine.Step(2);
 
-            Assert.Equal(new[] { "Rival 1 1:1.5" }, Rows(browser));
+            Assert.Equal(new[] { "Rival 1 1:01.005" }, Rows(browser));
             NoExceptions();
         }
     }
