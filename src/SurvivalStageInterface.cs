@@ -257,8 +257,8 @@ public class SurvivalStageInterface : MonoBehaviour
         ScoreInterface.SetScoreDefaultSurvivalLife();
     }//SetSurvivalLoadRemainScore_E
     /// <summary>
-    /// Adds the current stage time to the stored total; calling it twice for one stage counts that
-    /// time twice.
+    /// Adds the current stage time to the stored total when the stage's results open; from then on
+    /// GetSurvivalScoreList no longer adds that stage, so it counts once.
     /// </summary>
     public static void SetSurvivalSavePlayTime()
     {
@@ -752,8 +752,8 @@ public class SurvivalStageInterface : MonoBehaviour
         new_score.Survival_player_ID = NCMBSettingInterface.GetNCMBEntryIDName();
         new_score.Survival_player_name = NCMBSettingInterface.GetNCMBEntryPlayerName();
 
-        // Total time is the stored time of earlier stages plus the current stage.
-        new_score.Survival_score_time = remaining_score.Survival_score_time + ScoreInterface.GetFloatStoryTime();
+        // Total time is the stored time of earlier stages plus the current stage while it is played.
+        new_score.Survival_score_time = remaining_score.Survival_score_time + (ScoreInterface.IsBattlePlayingNow() ? ScoreInterface.GetFloatStoryTime() : 0f);
         new_score.Survival_score_point = Survival_score_point;
         new_score.Survival_score_robot = Survival_score_robot;
         new_score.Survival_clear_stage_list = Survival_clear_stage_list;

@@ -58,6 +58,7 @@ namespace Game.Tests
             // Time bonus 5000 per robot, life bonus 5000 per limit robot at full life.
             Assert.Equal(fallen + 5000 * 25 + 5000 * 50, SurvivalStageInterface.GetSurvivalNormalScore());
             double score = SurvivalStageInterface.GetSurvivalNormalScore();
+            float time = ScoreInterface.GetFloatStoryTime();
 
             SurvivalScene.Results().SetToNext();
             Shop();
@@ -73,9 +74,12 @@ namespace Game.Tests
             // Reaching the limit gives the all-clear time bonus, 100000 per limit robot.
             Assert.Equal(fallen + 100000 * 50 + 5000 * 50 * ScoreInterface.GetStoryPlayerNowLife() / 10f, SurvivalStageInterface.GetSurvivalNormalScore(), 0);
             score = SurvivalStageInterface.GetSurvivalNormalScore();
+            time += ScoreInterface.GetFloatStoryTime();
             Survival_Score_Object best = SaveDataInterface.GetLoadSurvivalRankingData("FIFTY_MODE", 1)[0];
             Assert.Equal(score, best.Survival_score_point);
             Assert.Equal(50, best.Survival_score_robot);
+            // Each stage's time counts once in the saved run.
+            Assert.Equal(time, best.Survival_score_time);
             Assert.Equal(new List<int> { Index(first), Index(second) }, best.Survival_clear_stage_list);
 
             SurvivalScene.Results().SetToNext();
