@@ -32,7 +32,7 @@ public class EventSystemControl : MonoBehaviour
         multiplayerEventSystem = event_system.gameObject.GetComponent<UnityEngine.InputSystem.UI.MultiplayerEventSystem>();
     }
 
-    int root_player_number = 0;
+    int root_player_number = -1;
 
     private Button pre_button = default;
     void Update()

@@ -12,12 +12,12 @@ namespace Game.Tests
             get { return PlayScene.Find("PauseObject"); }
         }
 
-        /// <summary>A 2-player battle in play, then 2P presses Exit.</summary>
-        static void BattlePausedBySecondPlayer()
+        /// <summary>A 2-player battle in play, then the player (2P unless given) presses Exit.</summary>
+        static void BattlePausedBy(int player = 1)
         {
             PlayScene.Build(PlayerInterface.NOW_MODE.Battle);
             PlayScene.StartPlay();
-            Press(1, 3);
+            Press(player, 3);
         }
 
         /// <summary>Holds Exit (select) on the player's pad for the frames, then lets go.</summary>
@@ -31,11 +31,12 @@ namespace Game.Tests
         [Fact]
         public void ExitInABattleOpensThePauseForThatPlayerWithTimeStopped()
         {
-            BattlePausedBySecondPlayer();
+            // 1P is the first to pause in the scene.
+            BattlePausedBy(0);
             Assert.True(Pause.activeSelf);
             Assert.Equal(0f, Time.timeScale);
             Assert.True(TimeInterface.IsStoped());
-            Assert.Same(NewControllInterface.GetObjectPlayerNumber(1), PlayScene.Find("EventSystem").GetComponent<UnityEngine.InputSystem.UI.MultiplayerEventSystem>().playerRoot);
+            Assert.Same(NewControllInterface.GetObjectPlayerNumber(0), PlayScene.Find("EventSystem").GetComponent<UnityEngine.InputSystem.UI.MultiplayerEventSystem>().playerRoot);
             Assert.Same(Host.Get(Pause.GetComponent<Canvas_UI_pause>(), "start_button"), PlayScene.Find("EventSystem").GetComponent<UnityEngine.EventSystems.EventSystem>().currentSelectedGameObject.GetComponent<UnityEngine.UI.Button>());
             Assert.Equal(TextInterface.GetTitleSceneTextName("Pause_Title"), ((UnityEngine.UI.Text)Host.Get(Pause.GetComponent<Canvas_UI_pause>(), "ToTitle_text")).text);
 
@@ -51,7 +52,7 @@ namespace Game.Tests
         [InlineData(2)]
         public void LaterOneFrameExitPressClosesThePauseOnWhicheverFrameItStarts(int wait)
         {
-            BattlePausedBySecondPlayer();
+            BattlePausedBy();
             Engine.Step(2 + wait);
             Assert.True(Pause.activeSelf);
             Press(0, 1);
@@ -65,7 +66,7 @@ namespace Game.Tests
         [Fact]
         public void ToTitleLeadsToTheMenuScene()
         {
-            BattlePausedBySecondPlayer();
+            BattlePausedBy();
             Pause.GetComponent<Canvas_UI_pause>().SetToTitle();
             Pause.GetComponent<Canvas_UI_pause>().SetPauseOut();
             Assert.True(Pause.activeSelf);
