@@ -239,9 +239,8 @@ public class Bullet_platform : MonoBehaviour
                     break;
             }
             angle_point %= 360;
-            // This is a plain difference with no wrap, so parent angles near 0 and 359 do not
-            // count as close.
-            if (Mathf.Abs(parent_eulerAngles - angle_point) < 45f)
+            // The difference wraps around 360, so parent angles near 0 and 359 count as close.
+            if (Mathf.Abs(Mathf.DeltaAngle(parent_eulerAngles, angle_point)) < 45f)
             {
                 circleColliderList[number].enabled = true;
                 touch_ = true;
@@ -309,7 +308,7 @@ public class Bullet_platform : MonoBehaviour
                 }
             }
             angle_point %= 360;
-            if (Mathf.Abs(parent_eulerAngles - angle_point) < 45f)
+            if (Mathf.Abs(Mathf.DeltaAngle(parent_eulerAngles, angle_point)) < 45f)
             {
                 circleColliderList[number].enabled = true;
                 touch_ = true;
@@ -332,9 +331,9 @@ public class Bullet_platform : MonoBehaviour
 
     float GetAngleNow(float parent_eulerAngles)
     {
-        // The absolute difference between the turned limit and the parent angle. With a limit of 0
-        // and a parent of 350 the result is 10.
-        return Mathf.Abs(-parent_eulerAngles + (360 - angle_limit));
+        // The absolute difference between the turned limit and the parent angle, wrapped around
+        // 360. With a limit of 0 and a parent of 350 the result is 10; with a parent of 0 it is 0.
+        return Mathf.Abs(Mathf.DeltaAngle(parent_eulerAngles, 360 - angle_limit));
     }
 
     public void SetResetCondition()

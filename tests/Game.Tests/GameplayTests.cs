@@ -107,6 +107,22 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        [Theory]
+        [InlineData(Bullet_platform.NOW_TOUCH_MODE.None, 2, 0f)] // one bottom point, facing its target exactly
+        [InlineData(Bullet_platform.NOW_TOUCH_MODE.Two, 1, 355f)]
+        [InlineData(Bullet_platform.NOW_TOUCH_MODE.Four, 1, 355f)]
+        public void PlatformPointFacingItsTargetAcrossZeroDegreesStaysOn(Bullet_platform.NOW_TOUCH_MODE mode, int platforms, float parent_angle)
+        {
+            GameObject go = Host.Make("platform", null, typeof(SpriteRenderer), typeof(Bullet_platform));
+            go.SetActive(true);
+            Bullet_platform platform = go.GetComponent<Bullet_platform>();
+            platform.now_touch_mode = mode;
+            platform.SetPlatformPoint(platforms);
+
+            platform.SetTriggerCondition(parent_angle, false);
+            Assert.True(platform.GetConditon());
+        }
+
         [Fact]
         public void EnemyTurnsTowardThePlayerOnItsLeftAndMovesLeft()
         {
