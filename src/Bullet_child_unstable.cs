@@ -60,7 +60,7 @@ public class Bullet_child_unstable : MonoBehaviour
         capsuleCollider = this.gameObject.GetComponent<CapsuleCollider2D>();
         parent_bullet_Control = this.gameObject.GetComponentInParent<bullet_control>();
         parent_bullet_Function = this.gameObject.GetComponentInParent<Bullet_function>();
-        parent_spriteRenderer = this.gameObject.GetComponentInParent<SpriteRenderer>();
+        parent_spriteRenderer = this.gameObject.transform.parent.GetComponentInParent<SpriteRenderer>();
         parent_rigidbody_ = this.gameObject.GetComponentInParent<Rigidbody2D>();
 
         // Added here so that every reset and destroy path has a helper to call.

@@ -94,6 +94,9 @@ namespace Game.Tests
             Host.Set(part.GetComponent<Bullet_child_unstable>(), "break_limit", 0);
             Host.Set(desk.GetComponent<Bullet_function>(), "now_function_count", 5);
             Engine.Step(420); // the part ignores hits for its first unstable period (6 s)
+            // The part is drawn in front of its desk: the desk's order goes down, not the part's.
+            Assert.Equal(1, part.GetComponent<SpriteRenderer>().sortingOrder);
+            Assert.Equal(PickUpInterface.GetIntBulletLayerNumber(desk.GetComponent<bullet_control>().param) - 1, desk.GetComponent<SpriteRenderer>().sortingOrder);
 
             GameObject player = PlayScene.Player(0);
             PlayScene.Place("Can", player.transform.position + new Vector3(0.5f, -0.5f, 0f));
