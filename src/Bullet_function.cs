@@ -628,14 +628,14 @@ public class Bullet_function : MonoBehaviour
                 break;
             case "Parachute":
                 SetSpawnBullet(playerID_, param_, rigidbody_.velocity, hitpoint);
-                if (now_function_count < Attack_spawn_objects.Count)
+                if (now_function_count >= Attack_spawn_objects.Count)
                 {
                     now_function_count = 0;
                 }
                 break;
             case "ParachuteSide":
                 SetSpawnBullet(playerID_, param_, rigidbody_.velocity, hitpoint);
-                if (now_function_count < Attack_spawn_objects.Count)
+                if (now_function_count >= Attack_spawn_objects.Count)
                 {
                     now_function_count = 0;
                 }

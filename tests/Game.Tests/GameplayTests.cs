@@ -110,6 +110,24 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        [Fact]
+        public void ParachuteDropsEachOfItsSpawnPrefabsInTurn()
+        {
+            PlayScene.Build(PlayerInterface.NOW_MODE.Battle);
+            GameObject can = PlayScene.Place("Can", new Vector3(0f, 12f, 0f));
+            Engine.Step(2);
+            Bullet_function function = can.GetComponent<Bullet_function>();
+            bullet_control control = can.GetComponent<bullet_control>();
+            Host.Set(function, "Attack_spawn_objects", new System.Collections.Generic.List<GameObject> { PlayScene.Objects["Paper_ball"], PlayScene.Objects["Balloon"] });
+            Host.Set(function, "now_function_limit", 2);
+            function.SetUseObjectConfig("Parachute", control, control.param, control.object_rigidbody);
+
+            function.SetUseObjectFunction(0, "Parachute");
+            function.SetUseObjectFunction(0, "Parachute");
+            Assert.Single(Object.FindObjectsOfType<bullet_control>(), b => b.name == "Balloon");
+            NoExceptions();
+        }
+
         [Theory]
         [InlineData(Bullet_platform.NOW_TOUCH_MODE.None, 2, 0f)] // one bottom point, facing its target exactly
         [InlineData(Bullet_platform.NOW_TOUCH_MODE.Two, 1, 355f)]
