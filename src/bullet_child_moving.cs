@@ -243,7 +243,7 @@ public class bullet_child_moving : MonoBehaviour
 
     /// <summary>
     /// Disabling restores physics and removes both helper scripts. child_destroy is set only by the
-    /// modes that call SetDestorySetting, so other modes reach a null reference here.
+    /// modes that call SetDestorySetting, so other modes remove only this script.
     /// </summary>
     private void OnDisable()
     {
@@ -254,7 +254,10 @@ public class bullet_child_moving : MonoBehaviour
     {
         parent_rigidbody.isKinematic = false;
 
-        child_destroy.SetScriptDestroy();
+        if (child_destroy != null)
+        {
+            child_destroy.SetScriptDestroy();
+        }
 
         Destroy(this);
     }

@@ -4,18 +4,25 @@ using UnityEngine;
 
 public class bullet_child_moving_parts : MonoBehaviour
 {
+    Dictionary<GameObject, Coroutine> parent_off_coroutines = new Dictionary<GameObject, Coroutine>();
+
     void Start()
     {
 
     }
 
     /// <summary>
-    /// Objects the interface accepts become children, so they move with the platform.
+    /// Objects the interface accepts become children, so they move with the platform. A rider that
+    /// touches again within the delay has its pending detach stopped.
     /// </summary>
     private void OnCollisionEnter2D(Collision2D collision)
     {
         if (PickUpInterface.GetPlatformMovingChildEnable(collision.gameObject))
         {
+            if (parent_off_coroutines.TryGetValue(collision.gameObject, out Coroutine pending))
+            {
+                StopCoroutine(pending);
+            }
             collision.transform.parent = gameObject.transform;
         }
     }
@@ -26,7 +33,7 @@ public class bullet_child_moving_parts : MonoBehaviour
         {
             // The short delay lets a rider that re-touches within it stay parented. The check
             // below skips objects that were re-parented elsewhere.
-            StartCoroutine(SetParentOff(0.01f, collision.gameObject));
+            parent_off_coroutines[collision.gameObject] = StartCoroutine(SetParentOff(0.01f, collision.gameObject));
         }
     }
 

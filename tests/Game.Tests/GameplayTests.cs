@@ -145,6 +145,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MovingPlatformKeepsARiderThatTouchesAgainAndAConveyorHelperComesOff()
+        {
+            GameObject platform = Host.Make("moving_parts", null, typeof(bullet_child_moving_parts));
+            GameObject rider = Host.Make("rider", null, typeof(BoxCollider2D));
+            rider.layer = LayerMask.NameToLayer("background");
+            platform.SetActive(true);
+            rider.SetActive(true);
+            Collision2D touch = new Collision2D { collider = rider.GetComponent<BoxCollider2D>() };
+            foreach (string phase in new[] { "OnCollisionEnter2D", "OnCollisionExit2D", "OnCollisionEnter2D" })
+            {
+                typeof(bullet_child_moving_parts).GetMethod(phase, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(platform.GetComponent<bullet_child_moving_parts>(), new object[] { touch });
+            }
+            Engine.Step(3);
+            Assert.Same(platform.transform, rider.transform.parent);
+
+            GameObject box = Host.Make("Box", null, typeof(Rigidbody2D), typeof(bullet_control));
+            GameObject mover = Host.Make("moving", box.transform, typeof(bullet_child_moving));
+            mover.GetComponent<bullet_child_moving>().object_function_mode = bullet_child_moving.NOW_MOVING_MODE.Conveyor;
+            box.SetActive(true);
+            mover.GetComponent<bullet_child_moving>().enabled = false;
+            NoExceptions();
+            Assert.False(box.GetComponent<Rigidbody2D>().isKinematic);
+        }
+
+        [Fact]
         public void EnemyTurnsTowardThePlayerOnItsLeftAndMovesLeft()
         {
             Battle();
