@@ -381,7 +381,7 @@ public class PickUpInterface : MonoBehaviour
 
         foreach (var child_platform_objects in platform_scripts)
         {
-            foreach (Transform child_hook in child_platform_objects.gameObject.transform)
+            foreach (Transform child_hook in child_platform_objects.gameObject.transform.Cast<Transform>().ToList())
             {
                 child_hook.parent = null;
             }
