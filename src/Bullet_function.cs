@@ -1397,9 +1397,15 @@ public class Bullet_function : MonoBehaviour
         }
         if (BattlePlayerInterface.GetBulletControlFromDictionary(gameObject).IsCrashParam())
         {
+            if (CrashEffect_spawned != null)
+            {
+                BattlePlayerInterface.SetEffectCrashOff(CrashEffect_spawned, BattlePlayerInterface.OutlineEffects);
+            }
             CrashEffect_spawned = BattlePlayerInterface.GetOutlineEffectObject(ID, gameObject, sprite, "crash");
         }
 
+        // Outline effects from an earlier call are released before new ones are taken.
+        SetIconEffectOff();
         BulletEffect_spawned = BattlePlayerInterface.GetOutlineEffectObject(ID, gameObject, sprite, "bullet");
         // Enemy shots get an extra sub outline.
         if (PlayerInterface.IsEnemyId(ID))
