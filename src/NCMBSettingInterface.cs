@@ -417,10 +417,10 @@ public class NCMBSettingInterface : MonoBehaviour
 		for (int i = 0; i < Stutas_array.Count; i++)
 		{
 			string sentence = Stutas_array[i].ToString();
-			string key = sentence.Substring(0, sentence.Length - 2);
-			// Only the last character is read as the value, so an entry "Kill_12" yields key
-			// "Kill_" and count 2. A duplicate key throws.
-			int count = System.Int32.Parse(sentence.Substring(sentence.Length - 1, 1));
+			string key = sentence.Substring(0, sentence.LastIndexOf('_'));
+			// The value is everything after the last "_", so an entry "Kill_12" yields key "Kill"
+			// and count 12, as GetStutasDictionary wrote it.
+			int count = System.Int32.Parse(sentence.Substring(sentence.LastIndexOf('_') + 1));
 			list.Add(key, count);
 		}
 		return list;

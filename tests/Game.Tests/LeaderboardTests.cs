@@ -38,11 +38,15 @@ namespace Game.Tests
         }
 
         /// <summary>A survival run on StageOffice that removes some robots, scores an attack and
-        /// is saved at its end, as the pause/result canvas does.</summary>
-        internal static void SurvivalRun(int robots, float attack)
+        /// is saved at its end, as the pause/result canvas does; shop counts, if given, are the run's.</summary>
+        internal static void SurvivalRun(int robots, float attack, Dictionary<string, int> shop = null)
         {
             PlayerInterface.SetPlayMode(PlayerInterface.NOW_MODE.Survival);
             SurvivalStageInterface.SetSurvivalScoreDelete();
+            if (shop != null)
+            {
+                SurvivalShopInterface.SetStutas(shop);
+            }
             SceneManager.SetActiveSceneName("StageOffice");
             SurvivalStageInterface.SetSurvivalEnemyReset();
             for (int i = 0; i < robots; i++)

@@ -57,7 +57,7 @@ namespace Game.Tests
         public void RunsOfThreePlayersRankByPointsAndTheTopListComesBackInOrder()
         {
             Machine("Ann");
-            LeaderboardTests.SurvivalRun(3, 30f);
+            LeaderboardTests.SurvivalRun(3, 30f, new Dictionary<string, int> { { "Life_max_UP", 12 }, { "Jump_UP", 2 } });
             Assert.Equal(1, NCMBSettingInterface.GetMyRank());
             Assert.Contains(TextInterface.GetTitleBannerTextName("Server_upload"), Host.Screen().Select(s => s.Substring(s.IndexOf(": ") + 2)));
             Machine("Bob");
@@ -74,6 +74,8 @@ namespace Game.Tests
             Assert.Equal("2", Text((Select_Leaderboard_Button)Host.Get(panel, "my_Leaderboard_Button"), "rank_text"));
             List<NCMB_HighScore> top = NCMBSettingInterface.GetNCMBfetchRankHighScore();
             Assert.Equal(new[] { "Bob_steam 1.0 1", "Ann_steam 1.0 2", "Cid_steam 1.0 3" }, top.Select(h => h.score_list.Survival_player_ID + " " + h.score_list.ver + " " + h.score_list.rankng));
+            // Shop counts of ten or more come back whole.
+            Assert.Equal(new Dictionary<string, int> { { "Life_max_UP", 12 }, { "Jump_UP", 2 } }, top[1].score_list.Survival_Stutas_Dictionary);
             NoExceptions();
         }
 
