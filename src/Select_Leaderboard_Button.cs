@@ -42,6 +42,8 @@ public class Select_Leaderboard_Button : MonoBehaviour
     //ボタンが押されたとき
     public void SetOpenButton()
     {
+        // A reset row holds no score, so pressing it opens nothing.
+        if (select_score_object == null) return;
         // Relies on the panel sitting exactly six levels above this button in the hierarchy;
         // moving the row breaks this lookup.
         transform.parent.parent.parent.parent.parent.parent.gameObject.GetComponent<Select_leaderboard_panel>().SetOpenScore(select_score_object);
@@ -86,8 +88,10 @@ public class Select_Leaderboard_Button : MonoBehaviour
     //各ランキングオブジェクトの初期化
     public void SetLeaderboardScoreObjectReset()
     {
-        // The name text is left unchanged when a row is reset.
+        // A reset row shows no name and keeps no score to open.
+        select_score_object = null;
         rank_text.text = default_param;
+        name_text.text = default_param;
         time_text.text = default_param;
         score_text.text = default_param;
     }

@@ -76,6 +76,15 @@ namespace Game.Tests
             Assert.Equal(new[] { "Bob_steam 1.0 1", "Ann_steam 1.0 2", "Cid_steam 1.0 3" }, top.Select(h => h.score_list.Survival_player_ID + " " + h.score_list.ver + " " + h.score_list.rankng));
             // Shop counts of ten or more come back whole.
             Assert.Equal(new Dictionary<string, int> { { "Life_max_UP", 12 }, { "Jump_UP", 2 } }, top[1].score_list.Survival_Stutas_Dictionary);
+
+            // The two-player board holds no score of Ann's: while its answer is on the way her row
+            // empties and keeps no score to open.
+            panel.SetChangePlayernumber();
+            NCMBSettingInterface.IsMy_topRank_currented = false;
+            Engine.Step(2);
+            Select_Leaderboard_Button mine = (Select_Leaderboard_Button)Host.Get(panel, "my_Leaderboard_Button");
+            Assert.Equal("- - -", Text(mine, "rank_text") + " " + Text(mine, "name_text") + " " + Text(mine, "score_text"));
+            Assert.Null(Host.Get(mine, "select_score_object"));
             NoExceptions();
         }
 
