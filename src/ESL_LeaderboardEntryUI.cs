@@ -59,8 +59,8 @@ public class ESL_LeaderboardEntryUI : MonoBehaviour {
 	/// </summary>
 	/// <returns><c>true</c> if is default; otherwise, <c>false</c>.</returns>
 	public bool IsDefault(){
-		// The check only compares the text with "0", so a real zero score also reads as default.
-		if(ScoreText.text == (0).ToString()){
+		// A reset entry shows "-" as its rank, so a real entry with a zero score is not default.
+		if(RankText.text == "-" && ScoreText.text == (0).ToString()){
 			return true;
 		}
 		return false;
