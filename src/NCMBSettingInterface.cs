@@ -91,9 +91,9 @@ public class NCMBSettingInterface : MonoBehaviour
 			{
 				//スコア検索失敗時の処理
 				Debug.Log("検索失敗:");
-				// When the search fails, a new row is written anyway, so a failed lookup can leave
-				// a second row for the same player and version.
-				SetNCMBScoreObjectToSettingThird(score_object, new NCMBObject(GetClassName(score_object)));
+				// When the search fails, no row is written, as the player's row may exist; the
+				// upload is reported as failed.
+				if (score_object.ver != "") AchievementsInterface.SetMessageIcon(TextInterface.GetTitleBannerTextName("Server_Couldn't_upload"));
 				return;
 			}
 			else if (NCMBobjList.Count != 0)
@@ -186,8 +186,8 @@ public class NCMBSettingInterface : MonoBehaviour
 				// The "MODE_0" class never stores a rank or sets the current flag.
 				if (IsClassNameUse(GetClassName(score_object)))
 				{
-					// If the count fails, the rank falls back to 1.
-					NCMB_Setting_now_rank = 1;
+					// If the count fails, the rank stays 0 (unknown); the flag still ends the wait.
+					NCMB_Setting_now_rank = 0;
 					IsMy_topRank_currented = true; ;
 				}
 
@@ -209,7 +209,7 @@ public class NCMBSettingInterface : MonoBehaviour
 	public static void SetNCMBfetchTopRankersDefault(string class_name)
 	{
 		// The list is cleared straight away and replaced only on success, so a failed fetch leaves
-		// it empty.
+		// it empty and shows the server message.
 		topRankers_list.Clear();
 		if (IsInternetReach())
 		{
@@ -239,6 +239,7 @@ public class NCMBSettingInterface : MonoBehaviour
 			if (e != null)
 			{
 				//検索失敗時の処理
+				AchievementsInterface.SetMessageIcon(TextInterface.GetTitleBannerTextName("Server_not_connect"));
 			}
 			else
 			{
@@ -295,6 +296,7 @@ public class NCMBSettingInterface : MonoBehaviour
 			if (e != null)
 			{
 				//検索失敗時の処理
+				AchievementsInterface.SetMessageIcon(TextInterface.GetTitleBannerTextName("Server_not_connect"));
 			}
 			else
 			{
