@@ -370,13 +370,13 @@ public class SurvivalShopInterface : MonoBehaviour
                     break;
             }
                 // Unity's integer Random.Range excludes its max, so the draw covers every index of
-                // the pool. An empty pool with itemCount above zero would throw here.
+                // the pool. A pool with fewer entries than its slots fills only as many slots as it
+                // holds entries.
                 if (itemCount != 0)
-                    for (int i = 0; i < itemCount; i++)
+                    for (int i = 0; i < itemCount && i < word.Value.Count; i++)
                     {
                         // This redraws until it gets an index not already chosen, so no two drones
-                        // offer the same upgrade. If a pool holds fewer unpicked entries than its
-                        // slot count, the loop never ends.
+                        // offer the same upgrade.
                         do
                         {
                             spawnItemCount = word.Value[UnityEngine.Random.Range(0, word.Value.Count)];
@@ -447,10 +447,9 @@ public class SurvivalShopInterface : MonoBehaviour
         item_drone_list.Clear();
         item_catch_script.Clear();
         GameObject dp;
-        // There is one drone per spawn point. SetOnItemObject then indexes spawn_Item_count_list
-        // by the same position, so that list must hold at least as many entries as there are spawn
-        // points.
-        for (int b=0;b< item_drone_spawn_point.Length;b++)
+        // There is one drone per rolled upgrade, up to one per spawn point. SetOnItemObject then
+        // indexes spawn_Item_count_list by the same position.
+        for (int b=0;b< item_drone_spawn_point.Length && b< spawn_Item_count_list.Count;b++)
         {
             dp=Instantiate(instance.item_drone, item_drone_spawn_point[b], instance.item_drone.transform.rotation);
             item_drone_list.Add(dp);

@@ -101,5 +101,25 @@ namespace Game.Tests
             Assert.False(PlayerInterface.IsGimmickMode());
             NoExceptions();
         }
+
+        [Fact]
+        public void WithFewerSmallUpgradesLeftThanSlotsTheShopOffersTheOnesLeft()
+        {
+            Enter();
+            foreach (string full in new[] { "Life_max_UP", "Attack_UP", "Defense_UP" })
+            {
+                SurvivalShopInterface.GetStutas()[full] = 5;
+            }
+            // On a task, so that a roll that never ends fails the case instead of hanging the run.
+            var visit = System.Threading.Tasks.Task.Run(() =>
+            {
+                SceneManagementInterface.SetSurvivalShopStage();
+                SurvivalScene.Until(() => !SceneManagementInterface.IsSceneAnimator() && SurvivalScene.Items().Count == 4);
+            });
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => visit.IsCompleted, 30000), "the roll never ended");
+            Assert.Null(visit.Exception);
+            Assert.Equal(new[] { "Cool_Time_DOWN", "Jump_UP", "Move_UP" }, SurvivalScene.Items().Select(i => i.stutas_name).Where(n => !SurvivalShopInterface.IsStutasSizeL(n)).OrderBy(n => n));
+            NoExceptions();
+        }
     }
 }
