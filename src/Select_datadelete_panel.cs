@@ -42,9 +42,9 @@ public class Select_datadelete_panel : MonoBehaviour
         }
         if (!botton_exit && NewControllInterface.IsGetSubmit(0))
         {
-            // Subtracts fixedDeltaTime inside Update, so the hold time depends on frame rate, not
-            // on seconds.
-            time -= Time.fixedDeltaTime;
+            // Subtracts the frame's real time, so the hold lasts limit_time seconds at any frame
+            // rate or time scale.
+            time -= Time.unscaledDeltaTime;
         }
         else { 
             // Releasing restarts the countdown; once it goes below zero it is not reset.

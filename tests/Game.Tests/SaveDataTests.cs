@@ -127,7 +127,8 @@ namespace Game.Tests
             UnityEngine.InputSystem.Keyboard.current.Set("enter", 1f);
             Engine.Step(60);
             Assert.InRange(Gauge(page), 0.3f, 0.5f);
-            Engine.Step(80);
+            Engine.Step(110);
+            Assert.Equal("SelectScene", SceneManager.GetActiveScene().name);
             Assert.True(File.Exists(ES3.FilePath));
             StepUntil(() => !File.Exists(ES3.FilePath), 20);
             Assert.True(SceneManagementInterface.IsSceneAnimator());
