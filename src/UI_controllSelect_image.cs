@@ -49,11 +49,11 @@ public class UI_controllSelect_image : MonoBehaviour
     }
 
     /// <summary>
-    /// Strictly below zero, so the hold must finish before this counts as a confirmation.
+    /// At or below zero, when the hold has finished and the tile shows "OK".
     /// </summary>
     public bool IsPlayerInputOk()
     {
-        if (on_submit_time < 0 && playernumber >= 0)
+        if (on_submit_time <= 0 && playernumber >= 0)
         {
             return true;
         }
@@ -134,8 +134,8 @@ public class UI_controllSelect_image : MonoBehaviour
     }
 
     /// <summary>
-    /// Submit must be held without a break. Releasing it restarts the hold. Once the hold drops
-    /// below zero, nothing further happens.
+    /// Submit must be held without a break. Releasing it restarts the hold. Once the hold reaches
+    /// zero, nothing further happens.
     /// </summary>
     private void SetSubmitTime()
     {
