@@ -163,10 +163,9 @@ public class UI_controllSelect : MonoBehaviour
             // over.
             if (dic_select_playerinput.Count == submit_player_count)
             {
-                // Uses fixedDeltaTime inside Update, so the real duration depends on frame rate.
-                // Example: at 60 fps with a 0.02 step, 1.5 s of countdown lasts 75 frames, about
-                // 1.25 s.
-                submit_time -= Time.fixedDeltaTime;
+                // Uses the frame's real time, as game time is stopped while this screen is open,
+                // so the countdown lasts 1.5 s at any frame rate.
+                submit_time -= Time.unscaledDeltaTime;
 
                 if (submit_time <= 0.0f)
                 {

@@ -145,9 +145,9 @@ public class UI_controllSelect_image : MonoBehaviour
             {
                 if (on_submit_time > 0.0f)
                 {
-                    // Uses fixedDeltaTime per Update, like the screen countdown, so the hold time
-                    // depends on frame rate.
-                    on_submit_time -= Time.fixedDeltaTime;
+                    // Uses the frame's real time, like the screen countdown, as game time is stopped
+                    // while this screen is open.
+                    on_submit_time -= Time.unscaledDeltaTime;
                 }
 
                 if (on_submit_time <= 0.0f)

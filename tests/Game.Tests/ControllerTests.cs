@@ -38,12 +38,12 @@ namespace Game.Tests
                 pad.Set("rightShoulder", 0f);
                 pad.Set("start", 1f);
             }
-            Engine.Step(30);
+            Engine.Step(35);
             Assert.Equal(new[] { "OK", "OK", "3P" }, Enumerable.Range(0, 3).Select(i => ((Text)Host.Get(Tile(i), "playernumber_text")).text));
             string[] devices = ((TMPro.TMP_Text)Host.Get(((GameObject)Host.Get(NewControllInterface.instance, "open_ControlCanvas")).GetComponent<UI_controllSelect>(), "device_list_text")).text.Split('\n');
             Assert.All(pads, pad => Assert.Contains(pad.ToString(), devices));
             Assert.True(NewControllInterface.IsInputField());
-            StepUntil(() => !NewControllInterface.IsInputField(), 80);
+            StepUntil(() => !NewControllInterface.IsInputField(), 100);
             pads[0].Set("start", 0f);
             pads[1].Set("start", 0f);
             return pads;
@@ -89,7 +89,7 @@ namespace Game.Tests
             pad.Set("start", 0f);
             Engine.Step();
             pad.Set("start", 1f);
-            Engine.Step(20);
+            Engine.Step(25);
             Assert.False(tile.IsPlayerInputOk());
             Engine.Step(10);
             Assert.True(tile.IsPlayerInputOk());
