@@ -48,8 +48,8 @@ public class Canvas_UI_Cover : MonoBehaviour
     // 演出をしまう前の長さ
     private float end_time_finish_limit = 1f;
     /// <summary>
-    /// Special cover lasts 0.75 s and counts down with fixedDeltaTime, so it is measured in physics
-    /// steps rather than scaled frame time.
+    /// Special cover lasts 0.75 s and counts down with unscaledDeltaTime, as game time is stopped
+    /// while it shows.
     /// </summary>
     private float end_time_special_limit = 0.75f;
     private float end_time = 0.0f;
@@ -281,9 +281,8 @@ public class Canvas_UI_Cover : MonoBehaviour
         }
         else
         {
-            // fixedDeltaTime is decremented once per rendered frame here, so the real duration
-            // depends on frame rate.
-            end_time -= Time.fixedDeltaTime;
+            // The frame's real time, as game time is stopped while the special cover shows.
+            end_time -= Time.unscaledDeltaTime;
         }
 
     }

@@ -93,7 +93,8 @@ public class Canvas_UI_round : MonoBehaviour
     //update関係
     private float update_time_limit = 0.02f;
     /// <summary>
-    /// Phases advance only once per 0.02 s of accumulated fixedDeltaTime, not once per frame.
+    /// Phases advance only once per 0.02 s of real time, not once per frame, as game time is
+    /// stopped during the result.
     /// </summary>
     private float update_time = 0.02f;
 
@@ -257,7 +258,7 @@ public class Canvas_UI_round : MonoBehaviour
         }
 
         //update時間
-        update_time -= Time.fixedDeltaTime;
+        update_time -= Time.unscaledDeltaTime;
 
         //update時間リミット
         if (update_time < 0f)
