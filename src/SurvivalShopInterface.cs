@@ -106,7 +106,7 @@ public class SurvivalShopInterface : MonoBehaviour
         // between scenes.
         if (instance != null)
         {
-            Destroy(gameObject);
+            Destroy(instance.gameObject);
         }
         instance = this;
     }

@@ -18,11 +18,11 @@ public class SurvivalStageInterface : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        // A second copy destroys its own GameObject, but the assignment below still runs, so the
-        // newest component replaces the first as instance.
+        // A second copy destroys its own GameObject and returns, so the first stays the instance.
         if (instance != null)
         {
             Destroy(gameObject);
+            return;
         }
         instance = this;
     }//Awake_E
