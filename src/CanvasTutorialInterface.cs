@@ -628,7 +628,8 @@ public class CanvasTutorialInterface : MonoBehaviour
                 SetOpenAnimations("LeftImage_Right_");
                 break;
             default:
-                SetResetAnimations("_");
+                // No key contains "none", so every button animator is turned off.
+                SetResetAnimations("none");
                 break;
         }
     }
