@@ -64,29 +64,33 @@ public class Enemy_parent_control : MonoBehaviour
         param_list_list_Special.Add(new List<Entity_EnemyList.Param>());
         int normal_while = 0;
         int special_while = 0;
+        string normal_tag = "Child_A_0";
+        string special_tag = "Child_S_0";
         
         // Rows are expected to be sorted by group number. A row with a new number opens the next
-        // group, whatever that number is.
+        // group, whatever that number is, and the rows after it with the same number join it.
         foreach(Entity_EnemyList.Param param in Enemy_sheet_list.list)
         {
-            if(param.AttackType.Contains("Child_A_" + normal_while.ToString()))
+            if(param.AttackType.Contains(normal_tag))
             {
                 param_list_list_normal[normal_while].Add(param);
             }
             else if (param.AttackType.Contains("Child_A_"))
             {
                 normal_while++;
+                normal_tag = System.Text.RegularExpressions.Regex.Match(param.AttackType, "Child_A_[0-9]+").Value;
                 param_list_list_normal.Add(new List<Entity_EnemyList.Param>());
                 param_list_list_normal[normal_while].Add(param);
             }
 
-            if (param.AttackType.Contains("Child_S_" + special_while.ToString()))
+            if (param.AttackType.Contains(special_tag))
             {
                 param_list_list_Special[special_while].Add(param);
             }
             else if (param.AttackType.Contains("Child_S_"))
             {
                 special_while++;
+                special_tag = System.Text.RegularExpressions.Regex.Match(param.AttackType, "Child_S_[0-9]+").Value;
                 param_list_list_Special.Add(new List<Entity_EnemyList.Param>());
                 param_list_list_Special[special_while].Add(param);
             }
@@ -205,6 +209,8 @@ public class Enemy_parent_control : MonoBehaviour
     private void SetNextSheetParam()
     {
         opened_number++;
+        // The list is chosen first, so the number wraps against the special list once life is at half.
+        SetSheetNow();
 
         if(opened_number >= param_list_list_now.Count)
         {
@@ -213,7 +219,6 @@ public class Enemy_parent_control : MonoBehaviour
 
         opened_number_child = 0;
 
-        SetSheetNow();
         SetParamNow();
     }
 
@@ -241,8 +246,8 @@ public class Enemy_parent_control : MonoBehaviour
     {
         transform.position = Vector3.MoveTowards(transform.position, GetNewPosition(), GetPresentLo());
 
-        // Only x is compared, so a target that differs only in y is treated as reached.
-        if (Mathf.Abs(transform.position.x - Enemy_sheet_param_now.powerX) <= 0.1f)
+        // The row counts as reached once both x and y are within 0.1 of the target.
+        if (Vector3.Distance(transform.position, GetNewPosition()) <= 0.1f)
         {
             SetNextSheetChild();
         }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -190,6 +192,52 @@ namespace Game.Tests
             }
             Assert.True(enemy.transform.position.x <= 4f, "enemy at " + enemy.transform.position);
             Assert.Equal(8f, rightmost);
+            NoExceptions();
+        }
+
+        /// <summary>A boss (Enemy_parent_control) in story play on its own table rows (AttackType, Move, powerX, powerY), at full life 10, started.</summary>
+        static Enemy_parent_control Boss(params (string, string, float, float)[] rows)
+        {
+            PlayerInterface.instance = Host.Make("Players", null, typeof(PlayerInterface)).GetComponent<PlayerInterface>();
+            Host.Set(PlayerInterface.instance, "player_colors", Enumerable.Repeat(Color.red, 5).ToList());
+            PlayerInterface.SetPlayMode(PlayerInterface.NOW_MODE.Story);
+            ScoreInterface score = Host.Make("Score", null, typeof(ScoreInterface)).GetComponent<ScoreInterface>();
+            ScoreInterface.instance = score;
+            Entity_EnemyAllPatterm patterns = ScriptableObject.CreateInstance<Entity_EnemyAllPatterm>();
+            patterns.sheets.Add(new Entity_EnemyAllPatterm.Sheet { list = rows.Select(r => new Entity_EnemyAllPatterm.Param { Enemy_name = "Boss", AttackType = r.Item1, Move = r.Item2, powerX = r.Item3, powerY = r.Item4, IntervalTime = 1f }).ToList() });
+            Host.Set(score, "enemyParameterAllList", patterns);
+            Entity_EnemyParameterList parameters = ScriptableObject.CreateInstance<Entity_EnemyParameterList>();
+            parameters.sheets.Add(new Entity_EnemyParameterList.Sheet { list = { new Entity_EnemyParameterList.Param { EnemyName = "Boss", HarfLife = 0.5f } } });
+            Host.Set(score, "enemyParameterList", parameters);
+            Host.Set(score, "Story_Enemy_life_max", 10f);
+            Host.Set(score, "Story_Enemy_life_now", 10f);
+            GameObject boss = Host.Make("Boss", null, typeof(SpriteRenderer), typeof(Enemy_parent_control));
+            Host.Set(boss.GetComponent<Enemy_parent_control>(), "sheet_name", "Boss");
+            boss.SetActive(true);
+            Engine.Step();
+            return boss.GetComponent<Enemy_parent_control>();
+        }
+
+        [Fact]
+        public void BossGroupsRowsByTheirChildTagAndTurnsToItsSpecialGroupsAtHalfLife()
+        {
+            // Normal groups 0, 2 (two rows), 3; special groups 0, 1. Each row ends its group's phase.
+            Enemy_parent_control boss = Boss(("Child_A_0", "Phase_end", 0f, 0f), ("Child_A_2", "Phase_end", 0f, 0f), ("Child_A_2", "Phase_end", 0f, 0f), ("Child_A_3", "Phase_end", 0f, 0f), ("Child_S_0", "Phase_end", 0f, 0f), ("Child_S_1", "Phase_end", 0f, 0f));
+            Assert.Equal(new[] { 1, 2, 1 }, ((List<List<Entity_EnemyList.Param>>)Host.Get(boss, "param_list_list_normal")).Select(g => g.Count));
+
+            // Life falls to half while the second of the three normal groups runs.
+            StepUntil(() => (int)Host.Get(boss, "opened_number") == 1, 10);
+            Host.Set(ScoreInterface.instance, "Story_Enemy_life_now", 5f);
+            Engine.Step(2);
+            Assert.StartsWith("Child_S_", ((Entity_EnemyList.Param)Host.Get(boss, "Enemy_sheet_param_now")).AttackType);
+            NoExceptions();
+        }
+
+        [Fact]
+        public void BossMovesStraightUpToAPointAboveIt()
+        {
+            Enemy_parent_control boss = Boss(("Child_A_0", "Move_point", 0f, 4f), ("Child_A_0", "Move_point", 0f, -4f));
+            StepUntil(() => boss.transform.position.y > 3.9f, 120);
             NoExceptions();
         }
     }
