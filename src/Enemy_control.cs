@@ -368,7 +368,8 @@ public class Enemy_control : MonoBehaviour
     {
         // Every phase change adds one point to the gauge, so MegaCrash becomes possible after
         // about GaugeMax phases.
-        if(enemyParameter.GaugeMax > 0f)
+        // Without a parameter row the sample gauge maximum is in use, so the gauge charges too.
+        if(enemyParameter == null || enemyParameter.GaugeMax > 0f)
         {
             player_func.SetGaugePlus(1f);
         }
@@ -687,12 +688,12 @@ public class Enemy_control : MonoBehaviour
             case "Blaze_Straight_aim":
                 {
                     // 自分とターゲットで正規化して投げる
-                    if (aim_big_one == 0f) { aim_big_one = Mathf.Max(Mathf.Abs(param_now.powerX), Mathf.Abs(param_now.powerY)); }
+                    aim_big_one = Mathf.Max(Mathf.Abs(param_now.powerX), Mathf.Abs(param_now.powerY));
 
                     aim_x = ObjectFunctionInterface.GetfloatAimPositionPlusStraight(aim_object_position, gameObject.transform.position, "x");
                     aim_y = ObjectFunctionInterface.GetfloatAimPositionPlusStraight(aim_object_position, gameObject.transform.position, "y");
 
-                    // This scales the direction toward the target by the kept magnitude. Example:
+                    // This scales the direction toward the target by the row's magnitude. Example:
                     // with scale 8 and a direction of (0.6, 0.8), the force is (4.8, 6.4).
                     player_func.currentForceX = (aim_big_one * aim_x);
                     player_func.currentForceY = (aim_big_one * aim_y);

@@ -195,6 +195,17 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        [Fact]
+        public void EnemyWithoutAParameterRowMovesOnToItsNextPhase()
+        {
+            Battle();
+            ((Entity_EnemyParameterList)Host.Get(ScoreInterface.instance, "enemyParameterList")).sheets.ForEach(s => s.list.RemoveAll(p => p.EnemyName == "Office_enemy_box_car"));
+            GameObject enemy = Object.Instantiate(PlayScene.EnemyPrefab(), new Vector3(8f, 1f, 0f), Quaternion.identity);
+            enemy.GetComponent<Enemy_control>().SetSheetDefaultNumber(1);
+            StepUntil(() => (int)Host.Get(enemy.GetComponent<Enemy_control>(), "now_phase") == 0, 300);
+            NoExceptions();
+        }
+
         /// <summary>A boss (Enemy_parent_control) in story play on its own table rows (AttackType, Move, powerX, powerY), at full life 10, started.</summary>
         static Enemy_parent_control Boss(params (string, string, float, float)[] rows)
         {
