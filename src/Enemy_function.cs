@@ -370,13 +370,13 @@ public class Enemy_function : MonoBehaviour
     private void SetDronePosition(float updown = 0f)
     {
         if (
-            gameObject.transform.position.y + drone_position_y_limit > (start_position.y  + updown)
+            gameObject.transform.position.y - drone_position_y_limit > (start_position.y  + updown)
             )
         {
             rigidbody_now.gravityScale = gravity_scale;
         }
         else if (
-            gameObject.transform.position.y - drone_position_y_limit < (start_position.y + updown)
+            gameObject.transform.position.y + drone_position_y_limit < (start_position.y + updown)
             )
         {
             rigidbody_now.gravityScale = -gravity_scale;

@@ -206,6 +206,29 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        [Fact]
+        public void DroneKeepsItsGravityInsideTheHoverBandAroundItsHeight()
+        {
+            GameObject drone = Host.Make("drone", null, typeof(Rigidbody2D), typeof(Enemy_function));
+            Enemy_function function = drone.GetComponent<Enemy_function>();
+            function.SetDefaultEnemyFunction(null, null);
+            function.move_type = Enemy_function.NOW_MOVE_TYPE.DRONE;
+            function.gravity_scale = 1f;
+            Host.Set(function, "start_position", new Vector3(0f, 8f, 0f));
+            Host.Set(function, "drone_position_y_limit", 2f);
+            Entity_EnemyList.Param row = new Entity_EnemyList.Param { Move = "Move_Player" };
+
+            // Rising from below, 1 under the height (band 6 to 10): it keeps rising.
+            drone.transform.position = new Vector3(0f, 7f, 0f);
+            drone.GetComponent<Rigidbody2D>().gravityScale = -1f;
+            function.SetEnemyMovingUpdate(row);
+            Assert.Equal(-1f, drone.GetComponent<Rigidbody2D>().gravityScale);
+            // Above the band it falls.
+            drone.transform.position = new Vector3(0f, 10.5f, 0f);
+            function.SetEnemyMovingUpdate(row);
+            Assert.Equal(1f, drone.GetComponent<Rigidbody2D>().gravityScale);
+        }
+
         /// <summary>A boss (Enemy_parent_control) in story play on its own table rows (AttackType, Move, powerX, powerY), at full life 10, started.</summary>
         static Enemy_parent_control Boss(params (string, string, float, float)[] rows)
         {
