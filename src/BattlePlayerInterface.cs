@@ -537,8 +537,7 @@ public class BattlePlayerInterface : MonoBehaviour
     // ワープポイントに　戻す
     public static void SetWarpDroneObject(GameObject bullet_object)
     {
-        // Note that (0,0,0,0) is not the identity quaternion (w is 0).
-        bullet_object.transform.rotation = new Quaternion(0, 0, 0, 0);
+        bullet_object.transform.rotation = Quaternion.identity;
         SetSpawnRoundDroneObject(bullet_object, GetPositionWarpPoint(bullet_object));
     }
 

@@ -290,7 +290,7 @@ public class Canvas_player_damage_effect : MonoBehaviour
     private void SetScaleDown()
     {
         rect_.sizeDelta = new Vector2(rect_.sizeDelta.x - effect_count_size * effect_count * effect_count_math,
-        rect_.sizeDelta.y - effect_count_size * effect_count * effect_count_math);
+        Mathf.Max(0f, rect_.sizeDelta.y - effect_count_size * effect_count * effect_count_math));
     }
 
     /// <summary>

@@ -162,9 +162,9 @@ public class enemy_child_unstable : MonoBehaviour
                 SetHitObject(collider.gameObject);
                 // Starts the cooldown and shows the hitter's colour.
                 SetResetTime(hit_id);
-                // Once life is below zero, later hits play sound and restart the cooldown but deal
+                // Once life is zero or below, later hits play sound and restart the cooldown but deal
                 // no damage and trigger no break.
-                if (break_life >= 0)
+                if (break_life > 0)
                 {
                     break_life -= damage;
                     SetLifeImage();

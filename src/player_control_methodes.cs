@@ -335,9 +335,9 @@ public partial class player_control : MonoBehaviour
         knockback_attack = attack;
         // The effect count is the knockback duration times 10, and each interval is the duration
         // divided by that count; for example 0.5 s gives 5 effects 0.1 s apart. A duration below
-        // 0.1 s gives a count of 0 and a division by zero.
+        // 0.1 s gives a count of 0: no effect, and the knockback ends after the duration.
         knockback_effect_count = (int)(ObjectFunctionInterface.GetHitObjectKnockBackTime(knock_key) * 10); //フレーム数分のエフェクトを出す
-        knockback_time_limit = ObjectFunctionInterface.GetHitObjectKnockBackTime(knock_key) / knockback_effect_count;
+        knockback_time_limit = ObjectFunctionInterface.GetHitObjectKnockBackTime(knock_key) / Mathf.Max(knockback_effect_count, 1);
         knockback_time = knockback_time_limit;
         knockback_bool = true;
     }
@@ -749,7 +749,7 @@ public partial class player_control : MonoBehaviour
 
     public void SetPlayerAnimatorReset()
     {
-        animator.transform.rotation = new Quaternion(0, 0, 0, 0);
+        animator.transform.rotation = Quaternion.identity;
         animator.SetTrigger("reset");
         player_Func.SetPickUpReset();
         animator.ResetTrigger("reset");

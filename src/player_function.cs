@@ -273,6 +273,8 @@ public class player_function : MonoBehaviour
         //見た目の反映
         if (isGaugeMax())
         {
+            power_gauge_image.gameObject.SetActive(true);
+            power_gauge_image.fillAmount = 1f;
             power_gauge_Animator.enabled = true;
         }
         else
@@ -452,6 +454,8 @@ public class player_function : MonoBehaviour
     //時間を動かしていく
     public void SetRunningTime(int ID)
     {
+        // Inhaling again ends the pause, so separate short pauses do not add up.
+        pick_end_time = 0;
         pick_time += Time.deltaTime;
         // One hokoridama is spawned per hokori_pick_time seconds of continuous inhaling; the timer
         // restarts even when the pick limit stops the spawn.
