@@ -111,10 +111,9 @@ public class Canvas_UI_Collection : MonoBehaviour
     void SetCollectionParam()
     {
         //パラメータを更新
-        object_param_now =  PickUpInterface.GetParamFromNumber(object_number);
+        object_param_now =  PickUpInterface.GetParamFromNumber(object_number) ?? object_param_now;
 
-        // A missing param keeps the earlier sheet and game object, but SetCollectionImage still
-        // reads object_param_now.Name and will throw on null.
+        // A missing param keeps the earlier param, sheet and game object on show.
         if (object_param_now!=null) {
             if (SaveDataInterface.IsInObjectCollection(object_param_now.Name))
             {

@@ -173,6 +173,18 @@ namespace Game.Tests
             NoExceptions();
         }
 
+        [Fact]
+        public void NumberMissingFromTheBulletListKeepsTheEarlierObjectShown()
+        {
+            Open("Paper_ball");
+            ((Entity_Bullet_list)Host.Get(PickUpInterface.instance, "bullet_List")).sheets[0].list.RemoveAll(p => p.Number == 2);
+            collection.SetNumberChange(1);
+            Assert.Equal("No.1 Paper ball", Shown("object_name"));
+            collection.SetNumberChange(1);
+            Assert.Equal("No.3", Shown("NumberText"));
+            NoExceptions();
+        }
+
         /// <summary>Player 1 tilts the stick fully left or right for one frame.</summary>
         static void Press(int x)
         {
