@@ -356,11 +356,10 @@ public class NewControllInterface : MonoBehaviour
         }
         instance.all_inputs.Clear();
 
-        // Indexes by 0..Count-1, so this assumes the keys are exactly 0..Count-1; any gap throws
-        // KeyNotFoundException.
-        for (int i = 0; i < instance.player_inputs.Count; i++)
+        // Every registered player number is destroyed, gaps in the numbers included.
+        foreach (player_input_interface player_input in instance.player_inputs.Values)
         {
-            instance.player_inputs[i].SetDestory();
+            player_input.SetDestory();
         }
         instance.player_inputs.Clear();
     }

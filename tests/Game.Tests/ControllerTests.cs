@@ -112,6 +112,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ResetAfterAPlayerWasDroppedDestroysTheOtherInputs()
+        {
+            TitleUntilCanvas();
+            JoinTwoPads();
+            GameObject second = NewControllInterface.GetObjectPlayerNumber(1);
+            NewControllInterface.DestroyController(0);
+            NewControllInterface.ResetController();
+            Engine.Step();
+            Assert.Equal(0, NewControllInterface.GetCountControl());
+            Assert.True(second == null);
+            NoExceptions();
+        }
+
+        [Fact]
         public void OlderReadersReadTheirInputManagerNamesAndAreNeutralDuringATransition()
         {
             Input.axes["Submit 1"] = 1f;
