@@ -366,9 +366,9 @@ public class ScoreInterface : MonoBehaviour
     public static List<int> GetBottomPlayerNumbers()
     {
         List<int> ret = new List<int>();
-        float win_score = 0;
-        // Scores are never negative here, so starting at 0 means only players whose score equals 0
-        // are collected. Once everyone has at least one point, the list is empty.
+        float win_score = float.MaxValue;
+        // Starting above any score, the first player sets the running bottom, and the players that
+        // tie the lowest score are collected.
         for (int i = 0; i < GetPlayerWinScore().Count; ++i)
         {
             if (GetPlayerWinScore()[i] < win_score)
@@ -948,8 +948,7 @@ public class ScoreInterface : MonoBehaviour
 
     /// <summary>
     /// An index beyond the last built group falls back to every player number. Callers can ask one
-    /// step past the end, and index -1 from GetBattleWinnerColorNumber with standard 0 lands in the
-    /// same path through the count check.
+    /// step past the end.
     /// </summary>
     public static List<int> GetBattleWinnerList(int number_standard)
     {
@@ -966,13 +965,13 @@ public class ScoreInterface : MonoBehaviour
     }
 
     /// <summary>
-    /// The colour comes from the first player in this group who was not in the previous group. When
-    /// the group adds no one new, colour -1 is used.
+    /// The colour comes from the first player in this group who was not in the previous group; group
+    /// 0 has no previous group. When the group adds no one new, colour -1 is used.
     /// </summary>
     public static Color GetBattleWinnerColorNumber(int number_standard)
     {
         List<int> ret = new List<int>();
-        List<int> last = GetBattleWinnerList(number_standard - 1);
+        List<int> last = number_standard > 0 ? GetBattleWinnerList(number_standard - 1) : new List<int>();
         List<int> now = GetBattleWinnerList(number_standard);
 
         foreach (int numbers in now)

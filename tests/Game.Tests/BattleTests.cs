@@ -91,6 +91,8 @@ namespace Game.Tests
 
             Assert.True(PlayScene.Find("All_Result_object").activeSelf);
             Assert.Equal(new[] { 2 }, ScoreInterface.GetTopPlayerNumbers());
+            Assert.Equal(new[] { 0, 1 }, ScoreInterface.GetBottomPlayerNumbers());
+            Assert.Equal(PlayerInterface.GetPlayerColor(2), ScoreInterface.GetBattleWinnerColorNumber(0));
             string text = ((TMPro.TMP_Text)Host.Get(PlayScene.Find("All_Result_object").GetComponent<Canvas_UI_Result_controll>(), "Main_text")).text;
             Assert.Contains(">3P<", text);
             Assert.Contains(ColorUtility.ToHtmlStringRGB(PlayerInterface.GetPlayerColor(2)), text);
