@@ -95,12 +95,15 @@ public class Select_achievement_panel : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // Compares against the selection each step and rebuilds text only on change; the selected
-        // object must carry Select_achievement or line 146 throws.
+        // Compares against the selection each step and rebuilds text only on change; a selection
+        // that is no achievement entry, or none, keeps the last entry's text.
         if (selected_object != select_interface.GetGameobjectSelected())
         {
             selected_object = select_interface.GetGameobjectSelected();
-            achievement_string = selected_object.GetComponent<Select_achievement>().GetStringAchievementName();
+            if (selected_object != null && selected_object.GetComponent<Select_achievement>() != null)
+            {
+                achievement_string = selected_object.GetComponent<Select_achievement>().GetStringAchievementName();
+            }
             SetAchievementString();
             SetScoreString();
         }

@@ -146,6 +146,13 @@ namespace Game.Tests
             panel.gameObject.SetActive(true);
             Assert.Equal("1,234", Shown(panel, "Throw_Count_text_count"));
             Assert.True(OnSteam("Buddy_Style"));
+
+            // With no entry selected the detail stays and the counters still refresh.
+            SaveDataInterface.SaveThrowData();
+            panel.transform.root.GetComponent<MainSelectInterface>().SetButtonSelectedDefault();
+            Engine.Step(2);
+            Assert.Equal(TextInterface.GetAchievementsName("Buddy_Style"), Shown(panel, "achievement_title"));
+            Assert.Equal("1,235", Shown(panel, "Throw_Count_text_count"));
             NoExceptions();
         }
     }
