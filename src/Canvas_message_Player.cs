@@ -238,6 +238,12 @@ public class Canvas_message_Player : MonoBehaviour
 
         }
 
+        // A one-time name still held by this closed object no longer blocks its notice.
+        foreach (string key in new List<string>(open_message_Dictionary.Keys))
+        {
+            if (open_message_Dictionary[key] == message_check_obj) open_message_Dictionary.Remove(key);
+        }
+
         // The object is added before the limit check, so the oldest notice at index 0 is closed
         // when a fifth one opens.
         open_message_objects.Add(message_check_obj);

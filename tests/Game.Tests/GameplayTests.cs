@@ -172,6 +172,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OneTimeNoticeShowsAgainWhenItsClosedObjectServesAnotherNotice()
+        {
+            Battle();
+            Canvas_message_Player notices = (Canvas_message_Player)Host.Get(PlayScene.Player(0).GetComponent<Player_message>(), "message_Player");
+            var open = (List<GameObject>)Host.Get(notices, "open_message_objects");
+            notices.SetOpenMessageStandard("Cool time", 0, "SetCoolTime");
+            notices.SetCloseMessageFromAnimator(open[0]);
+            notices.SetOpenMessageStandard("Can 5pt", 0);
+            notices.SetOpenMessageStandard("Cool time", 0, "SetCoolTime");
+            Assert.Equal(new[] { "Can 5pt", "Cool time" }, open.Select(o => ((UnityEngine.UI.Text)Host.Get(o.GetComponent<Canvas_message_text>(), "pick_text")).text));
+            NoExceptions();
+        }
+
+        [Fact]
         public void EnemyTurnsTowardThePlayerOnItsLeftAndMovesLeft()
         {
             Battle();
