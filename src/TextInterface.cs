@@ -502,23 +502,22 @@ public class TextInterface : MonoBehaviour
     public static bool IsStoryCleared(string stage_name, int break_number)
     {
         // Player counts run from 1 to the maximum inclusive. Any difficulty for any player count
-        // on this break counts as cleared. The stage part of the key comes from the current story
-        // stage, not from the stage_name argument.
+        // on this break of stage_name counts as cleared.
         for (int i = 1; i <= PlayerInterface.GetPlayerMaxNumbers(); i++)
         {
-            if (SaveDataInterface.IsStoryClearData(GetStoryKeyKeyScoreData(SceneManagementInterface.GetStoryStageNumberName(), 
+            if (SaveDataInterface.IsStoryClearData(GetStoryKeyKeyScoreData(stage_name, 
                 break_number,
                 TextInterface.normal_key, i)))
             {
                 return true;
             }
-            if (SaveDataInterface.IsStoryClearData(GetStoryKeyKeyScoreData(SceneManagementInterface.GetStoryStageNumberName(),
+            if (SaveDataInterface.IsStoryClearData(GetStoryKeyKeyScoreData(stage_name,
                 break_number,
                 TextInterface.hard_key, i)))
             {
                 return true;
             }
-            if (SaveDataInterface.IsStoryClearData(GetStoryKeyKeyScoreData(SceneManagementInterface.GetStoryStageNumberName(),
+            if (SaveDataInterface.IsStoryClearData(GetStoryKeyKeyScoreData(stage_name,
                 break_number,
                 TextInterface.expert_key, i)))
             {

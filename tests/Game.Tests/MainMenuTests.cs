@@ -78,6 +78,7 @@ namespace Game.Tests
             Assert.Equal(2, SceneManagementInterface.GetStoryBreakNumber());
             Assert.StartsWith("AM2:00:00", s.Shown("comment_text"));
             Assert.Contains(TextInterface.GetTitleSceneTextName("Select_score_ending"), s.Shown("comment_text"));
+            Assert.False(TextInterface.IsStoryCleared("StageAlley", 1));
 
             s.Stage.SetSceneChange();
             Leave("SelectScene");
