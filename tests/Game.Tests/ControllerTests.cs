@@ -160,6 +160,7 @@ namespace Game.Tests
             SampleControll_scropt sample = go.GetComponent<SampleControll_scropt>();
             Assert.Equal(new[] { true, true, true, true }, (bool[])Host.Get(sample, "jumps"));
             Assert.Equal(new[] { true, false, false, false }, (bool[])Host.Get(sample, "submits"));
+            Assert.Equal(new bool[4], (bool[])Host.Get(sample, "escapes"));
             NoExceptions();
         }
 
