@@ -137,8 +137,8 @@ public class AudioInterface : MonoBehaviour
     private static float ui_vol = 0.7f;
 
     /// <summary>
-    /// Static pool of extra sources added to this object. It is emptied on Awake so components from
-    /// an earlier object are not handed out.
+    /// Static pool of extra sources added to this object. It is emptied when a new instance takes
+    /// over, so components from an earlier object are not handed out.
     /// </summary>
     private static List<AudioSource> audioSource_add_list = new List<AudioSource>();
 
@@ -147,6 +147,7 @@ public class AudioInterface : MonoBehaviour
         if (instance != null)
         {
             Destroy(gameObject);
+            return;
         }
         else if (instance == null)
         {
@@ -290,7 +291,7 @@ public class AudioInterface : MonoBehaviour
         // Plays nothing while the source is already playing, so repeated calls do not stack.
         if (!audioSource.isPlaying)
         {
-            SetSoundPlayer(audioSource, control_name, player_pick_pit);
+            SetSoundPlayer(audioSource, control_name, pit_math);
         }
     }
 
