@@ -52,7 +52,7 @@ public class Canvas_back_staffroll : MonoBehaviour
     void Start()
     {
         // 現在表示できるスタッフロール数
-        time_count = 60 / text_object.Length;
+        time_count = 60f / text_object.Length;
 
         // The first entry waits a full interval, like every later one, before it appears.
         time = time_count;
