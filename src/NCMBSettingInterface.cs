@@ -419,10 +419,11 @@ public class NCMBSettingInterface : MonoBehaviour
 		for (int i = 0; i < Stutas_array.Count; i++)
 		{
 			string sentence = Stutas_array[i].ToString();
-			string key = sentence.Substring(0, sentence.LastIndexOf('_'));
+			int split = sentence.LastIndexOf('_');
+			string key = sentence.Substring(0, split);
 			// The value is everything after the last "_", so an entry "Kill_12" yields key "Kill"
 			// and count 12, as GetStutasDictionary wrote it.
-			int count = System.Int32.Parse(sentence.Substring(sentence.LastIndexOf('_') + 1));
+			int count = System.Int32.Parse(sentence.Substring(split + 1));
 			list.Add(key, count);
 		}
 		return list;

@@ -120,7 +120,7 @@ namespace Game.Tests
             Engine.Step(2);
             Bullet_function function = can.GetComponent<Bullet_function>();
             bullet_control control = can.GetComponent<bullet_control>();
-            Host.Set(function, "Attack_spawn_objects", new System.Collections.Generic.List<GameObject> { PlayScene.Objects["Paper_ball"], PlayScene.Objects["Balloon"] });
+            Host.Set(function, "Attack_spawn_objects", new List<GameObject> { PlayScene.Objects["Paper_ball"], PlayScene.Objects["Balloon"] });
             Host.Set(function, "now_function_limit", 2);
             function.SetUseObjectConfig("Parachute", control, control.param, control.object_rigidbody);
 
