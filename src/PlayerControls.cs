@@ -50,6 +50,12 @@ public class PlayerControls
         asset.Disable();
     }
 
+    // 入力アクションを破棄する (destroys the input actions asset)
+    public void Dispose()
+    {
+        UnityEngine.Object.Destroy(asset);
+    }
+
     // ジャンプと射撃 (jump and fire)
     public class PlayerActions
     {

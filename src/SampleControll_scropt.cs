@@ -36,6 +36,7 @@ public class SampleControll_scropt : MonoBehaviour
     void OnDestroy()
     {
         input.Disable();
+        input.Dispose();
     }
 
     // スクリプトが有効にされた時に呼び出される
