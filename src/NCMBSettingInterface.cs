@@ -99,15 +99,15 @@ public class NCMBSettingInterface : MonoBehaviour
 			else if (NCMBobjList.Count != 0)
 			{
 				//同じ名前のスコアはあるかどうか:1行しかないからforeachで
-				foreach (NCMBObject i in NCMBobjList)
+				foreach (NCMBObject obj in NCMBobjList)
 				{
 					//int型にキャスト
-					int score_point = System.Convert.ToInt32(i["Survival_score_point"]);
+					int score_point = System.Convert.ToInt32(obj["Survival_score_point"]);
 					//現在のスコアが同名の方のスコアを上回っているかどうか
 					if (score_object.Survival_score_point > score_point)
 					{
-						Debug.Log("更新:" + i.ObjectId);
-						SetNCMBScoreObjectToSettingThird(score_object, i);
+						Debug.Log("更新:" + obj.ObjectId);
+						SetNCMBScoreObjectToSettingThird(score_object, obj);
 						NCMB_rank_update = true;
 					}
 					else
@@ -307,8 +307,8 @@ public class NCMBSettingInterface : MonoBehaviour
 				foreach (NCMBObject obj in objList)
 				{
 					// Rank is the 1-based position plus the skip, so it matches the offset window.
-					int num = i + skipNum;
-					new_list.Add(new NCMB_HighScore(GetScoreObjectToNCMBObject(obj, class_name, num)));
+					int rank = i + skipNum;
+					new_list.Add(new NCMB_HighScore(GetScoreObjectToNCMBObject(obj, class_name, rank)));
 					i++;
 				}
 				Neighbors_list = new_list;
