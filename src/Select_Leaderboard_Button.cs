@@ -72,9 +72,9 @@ public class Select_Leaderboard_Button : MonoBehaviour
     }
 
     //ランキングを設定
-    private void SetRankText(int score)
+    private void SetRankText(int rank)
     {
-        rank_text.text = string.Format("{0:N0}", score);
+        rank_text.text = string.Format("{0:N0}", rank);
     }
 
     //ランキングテキストを設定
