@@ -204,19 +204,19 @@ public class Select_leaderboad : MonoBehaviour
                 leaderboard_key = SaveDataInterface.GetLeaderBoardKey(survival_bosscounts[bosscount_number], player_number);
                 Debug.Log(leaderboard_key);
                 title_text.text = "VS" + survival_bosscounts[bosscount_number] + TextInterface.GetLeaderboardName("Leaderboard_BossCount") + "  " + GetPlayerString() + " " + TextInterface.GetLeaderboardName("Leaderboard_Player");
-                leaderboardUI.FetchLeaderboardWithID(leaderboard_key, 1, 100);
+                leaderboardUI.FetchLeaderboardWithID(leaderboard_key, 1, entry_list_count_limit);
                 break;
             case NOW_MODE.TIME:
                 // Example: StageOffice, 1 player, NORMAL → "StageOffice_Boss_1_Speedrun_NORMAL".
                 leaderboard_key = stages[stage_number] + boss_key + player_number + speedrun_key + diffcultys[diffculty_number];
                 title_text.text = TextInterface.GetStringStoryStageText(stages[stage_number]) + " " + TextInterface.GetLeaderboardName("Boss_Speedrun") + "(" + GetLeaderboardDifficultyString() + ")" + GetPlayerString();
-                leaderboardUI.FetchLeaderboardWithID(leaderboard_key, 1, 100);
+                leaderboardUI.FetchLeaderboardWithID(leaderboard_key, 1, entry_list_count_limit);
                 break;
             case NOW_MODE.POINT:
                 // Example: "StageAlley_ending_score_2".
                 leaderboard_key = stages[stage_number] + ending_key + player_number;
                 title_text.text = TextInterface.GetStringStoryStageText(stages[stage_number]) + " " + TextInterface.GetLeaderboardName("ending_score") + GetPlayerString();
-                leaderboardUI.FetchLeaderboardWithID(leaderboard_key, 1, 100);
+                leaderboardUI.FetchLeaderboardWithID(leaderboard_key, 1, entry_list_count_limit);
                 break;
         }
         // Forces the next Update to reformat the entries.
