@@ -23,25 +23,25 @@ public class CanvasStutas : MonoBehaviour
 
     private void Awake()
     {
-        foreach (Transform all in transform)
+        foreach (Transform child in transform)
         {
-            foreach (Transform mm in all)
+            foreach (Transform panel in child)
             {
-                if (mm.name == "LeftPanel")
+                if (panel.name == "LeftPanel")
                 {
-                    foreach (Transform mm_lp in mm)
+                    foreach (Transform status_slot in panel)
                     {
-                        Status_sprite_list.Add(mm_lp.GetComponent<Image>());
+                        Status_sprite_list.Add(status_slot.GetComponent<Image>());
                         // Each left slot must have a first child Image for its count, or GetChild
                         // throws.
-                        Status_sprite_Dictionary.Add(mm_lp.GetComponent<Image>(), mm_lp.GetChild(0).GetComponent<Image>());
+                        Status_sprite_Dictionary.Add(status_slot.GetComponent<Image>(), status_slot.GetChild(0).GetComponent<Image>());
                     }
                 }
-                if (mm.name == "RightPanel")
+                if (panel.name == "RightPanel")
                 {
-                    foreach (Transform mm_rp in mm)
+                    foreach (Transform stage_slot in panel)
                     {
-                        Stage_sprite_list.Add(mm_rp.GetComponent<Image>());
+                        Stage_sprite_list.Add(stage_slot.GetComponent<Image>());
                     }
                 }
             }
@@ -118,18 +118,18 @@ public class CanvasStutas : MonoBehaviour
     void SetStageSpriteSetting()
     {
         List<string> SurvivalNameStageReset = new List<string>();
-        for (int stutas_sprite = 0; stutas_sprite < Stage_sprite_list.Count; stutas_sprite++)
+        for (int stage_sprite = 0; stage_sprite < Stage_sprite_list.Count; stage_sprite++)
         {
-            Stage_sprite_list[stutas_sprite].enabled = false;
+            Stage_sprite_list[stage_sprite].enabled = false;
             for(int survival_clear_stage = 0; survival_clear_stage < SurvivalStageInterface.GetSurvivalClearStage().Count; survival_clear_stage++)
             {
-                string stutas_name = SceneManagementInterface.GetSurvivalNameStage(SurvivalStageInterface.GetSurvivalClearStage()[survival_clear_stage]);
+                string stage_name = SceneManagementInterface.GetSurvivalNameStage(SurvivalStageInterface.GetSurvivalClearStage()[survival_clear_stage]);
                 // Cleared stages that map to the same name fill only one slot.
-                if(!SurvivalNameStageReset.Contains(stutas_name))
+                if(!SurvivalNameStageReset.Contains(stage_name))
                 {
-                    Stage_sprite_list[stutas_sprite].enabled = true;
-                    Stage_sprite_list[stutas_sprite].sprite = PickUpInterface.GetArcImage(stutas_name);
-                    SurvivalNameStageReset.Add(stutas_name);
+                    Stage_sprite_list[stage_sprite].enabled = true;
+                    Stage_sprite_list[stage_sprite].sprite = PickUpInterface.GetArcImage(stage_name);
+                    SurvivalNameStageReset.Add(stage_name);
                     break;
                 }
             }
