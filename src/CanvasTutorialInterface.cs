@@ -126,11 +126,11 @@ public class CanvasTutorialInterface : MonoBehaviour
         {
             contorol_mission_over.Add(GetTextDefault(i),false);
             // One control panel per player, placed across the screen by player index.
-            GameObject obj =Instantiate(control_image, gameObject.transform);
-            obj.GetComponent<Image>().color = PlayerInterface.GetPlayerColorBackArufa(i);
-            obj.transform.localPosition = ScoreInterface.GetUINumbersPositionHorizon(obj, i, PlayerInterface.GetPlayerNumbers());
+            GameObject control_panel =Instantiate(control_image, gameObject.transform);
+            control_panel.GetComponent<Image>().color = PlayerInterface.GetPlayerColorBackArufa(i);
+            control_panel.transform.localPosition = ScoreInterface.GetUINumbersPositionHorizon(control_panel, i, PlayerInterface.GetPlayerNumbers());
 
-            foreach (Transform childObject in obj.transform)
+            foreach (Transform childObject in control_panel.transform)
             {
                 if (childObject.name == "PlayerText")
                 {
@@ -163,12 +163,12 @@ public class CanvasTutorialInterface : MonoBehaviour
         // flipping: x = 0, -10, 10, -20, 20, -30, 30, giving seven spawn points in all.
         for (int i = 1; i < 7; i++)
         {
-            float number = i * spawn_space_x;
+            float offset = i * spawn_space_x;
             if (i % 2 != 0)
             {
-                number = number * -1;
+                offset = offset * -1;
             }
-            standard_spawn_position_list.Add(new Vector3(standard_spawn_position_list[standard_spawn_position_list.Count-1].x + number, spawn_space_y, 0f));
+            standard_spawn_position_list.Add(new Vector3(standard_spawn_position_list[standard_spawn_position_list.Count-1].x + offset, spawn_space_y, 0f));
         }
         SetDefaultTutorial();
 

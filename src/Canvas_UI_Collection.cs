@@ -188,8 +188,8 @@ public class Canvas_UI_Collection : MonoBehaviour
     }
     string GetTextStage(GameObject shoot_object)
     {
-        string n =SaveDataInterface.GetStringStageCollectionFromName(object_param_now.Name);
-            return TextInterface.GetStringStoryStageText("Stage"+ n);
+        string stage_name =SaveDataInterface.GetStringStageCollectionFromName(object_param_now.Name);
+            return TextInterface.GetStringStoryStageText("Stage"+ stage_name);
     }
     float GetAttackNumber(GameObject shoot_object)
     {
@@ -212,21 +212,21 @@ public class Canvas_UI_Collection : MonoBehaviour
     }
     string GetStatusParam()
     {
-        string n = "";
-        n += TextInterface.GetCollectionTextName("Collection_Genre");
-        n += ":";
-        n += TextInterface.GetTextFromParam(object_param_now, "Genre");
+        string status = "";
+        status += TextInterface.GetCollectionTextName("Collection_Genre");
+        status += ":";
+        status += TextInterface.GetTextFromParam(object_param_now, "Genre");
         if (object_param_now.Spin)
         {
-            n += "\n";
-            n += TextInterface.GetCollectionTextName("Collection_Spin");
+            status += "\n";
+            status += TextInterface.GetCollectionTextName("Collection_Spin");
         }
         if (object_param_now.Crash)
         {
-            n += "\n";
-            n += TextInterface.GetCollectionTextName("Collection_Crash");
+            status += "\n";
+            status += TextInterface.GetCollectionTextName("Collection_Crash");
         }
-        return n;
+        return status;
     }
     public void SetNumberChange(int plus)
     {
@@ -299,12 +299,12 @@ public class Canvas_UI_Collection : MonoBehaviour
         // never go above 3.
         for (int i = 1; i < collection_spawn_count; i++)
         {
-            float number = i * spawn_space_x;
+            float offset = i * spawn_space_x;
             if (i % 2 != 0)
             {
-                number = number * -1;
+                offset = offset * -1;
             }
-            standard_spawn_position_list.Add(new Vector3(standard_spawn_position_list[standard_spawn_position_list.Count - 1].x + number, spawn_space_y, 0f));
+            standard_spawn_position_list.Add(new Vector3(standard_spawn_position_list[standard_spawn_position_list.Count - 1].x + offset, spawn_space_y, 0f));
         }
     }
 
