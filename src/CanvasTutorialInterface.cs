@@ -297,7 +297,7 @@ public class CanvasTutorialInterface : MonoBehaviour
                 break;
             case "Ssize":
                 // About 1.6 objects per player, rounded: 2 players give 3.2, so 3.
-                SetSpawnOtherPotision(Ssize_object_list, Mathf.RoundToInt((float)PlayerInterface.GetPlayerNumbers() * 1.6f));
+                SetSpawnOtherPotision(Ssize_object_list, Mathf.RoundToInt(PlayerInterface.GetPlayerNumbers() * 1.6f));
                 break;
             case "Lsize":
                 SetSpawnOtherPotision(Lsize_object_list, PlayerInterface.GetPlayerNumbers());
