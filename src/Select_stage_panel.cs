@@ -54,9 +54,9 @@ public class Select_stage_panel : MonoBehaviour
         SetStartInterface();
         // Direct children only, in hierarchy order; Start relies on index 0 being the first world
         // panel.
-        foreach (Transform transform in world_select_parent.transform)
+        foreach (Transform world_panel in world_select_parent.transform)
         {
-            world_select_panels.Add(transform.gameObject);
+            world_select_panels.Add(world_panel.gameObject);
         }
     }
 
@@ -178,18 +178,18 @@ public class Select_stage_panel : MonoBehaviour
             case NOW_STAGE_SELECT_MODE.STAGE_NUMBER:
                 // Only the sign matters: 0.8 and 0.31 both step by +1, anything not above zero
                 // steps by -1.
-                int LR_ = 0;
+                int LR_sign = 0;
                 if (LR>0)
                 {
-                    LR_ = 1;
+                    LR_sign = 1;
                 }
                 else
                 {
-                    LR_ = -1;
+                    LR_sign = -1;
                 }
                 // GetSelectPlusMinusNow is handed an already signed ±1, so it returns the same
                 // value.
-                SceneManagementInterface.SetStoryBreakNumberPlus(GetSelectPlusMinusNow(LR_));
+                SceneManagementInterface.SetStoryBreakNumberPlus(GetSelectPlusMinusNow(LR_sign));
                 SetTextStage();
                 break;
             case NOW_STAGE_SELECT_MODE.DIFFICULTY:
