@@ -182,34 +182,34 @@ public class SaveDataInterface : MonoBehaviour
     public static double GetNameCollectionStageNext(string stage_name, int plus)
     {
         // IndexOf returns -1 for an unknown name. With plus 0 this then wraps to the last stage.
-        int num = instance.collection_stage_list.IndexOf(stage_name);
+        int stage_index = instance.collection_stage_list.IndexOf(stage_name);
 
         if (plus > 0)
         {
-            num += 1;
+            stage_index += 1;
         }
         else if (plus < 0)
         {
-            num -= 1;
+            stage_index -= 1;
         }
         //プラスの時は一つ加算
         //マイナスの時は一つ減算する
 
 
         //リミット値の場合
-        if (num == instance.collection_stage_list.Count)
+        if (stage_index == instance.collection_stage_list.Count)
         {
-            num = 0;
+            stage_index = 0;
         }
         //マイナスの場合
-        else if (num < 0)
+        else if (stage_index < 0)
         {
-            num = instance.collection_stage_list.Count - 1;
+            stage_index = instance.collection_stage_list.Count - 1;
         }
 
 
             // Assumes every stage sheet has at least one object and that its param resolves.
-            return PickUpInterface.GetParamFromName(instance.object_Collection.sheet[num].stage_objects[0].Param_name).Number;
+            return PickUpInterface.GetParamFromName(instance.object_Collection.sheet[stage_index].stage_objects[0].Param_name).Number;
     }
 
     /// <summary>撃破ステージコレクション文字列渡す</summary>
@@ -652,32 +652,32 @@ public class SaveDataInterface : MonoBehaviour
     /// <summary>言語選択文字列を作り直して、新しいデータとしてロード</summary>
     public static void SetStringLanguageChange()
     {
-        int num = 0;
+        int language_index = 0;
 
         foreach (string language in language_choise_list)
         {
             //等しい場合
             if (language == language_choise)
             {
-                // If the current language is not in the list, num ends at Count, then becomes
-                // Count + 1, and the check below wraps it to 0.
+                // If the current language is not in the list, language_index ends at Count, then
+                // becomes Count + 1, and the check below wraps it to 0.
                 break;
             }
 
-            num++;
+            language_index++;
         }
 
         //次へスキップ
-        num++;
+        language_index++;
 
         //リミット値越え
-        if (num >= language_choise_list.Count)
+        if (language_index >= language_choise_list.Count)
         {
-            num = 0;
+            language_index = 0;
         }
 
         //新規言語選択
-        language_choise = language_choise_list[num];
+        language_choise = language_choise_list[language_index];
 
 
         SaveStringConfigData("Language", language_choise);

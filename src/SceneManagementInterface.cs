@@ -54,9 +54,9 @@ public class SceneManagementInterface : MonoBehaviour
 			// The transition canvas is cloned and parented under this object so the animator lives
 			// as long as the controller. SceneChange_Animator must be set here before Start or any
 			// static call uses it.
-			GameObject gameObject = Object.Instantiate<GameObject>(instance.SceneCanvas_object, instance.SceneCanvas_object.transform.position, instance.SceneCanvas_object.transform.rotation);
-			gameObject.transform.SetParent(base.transform);
-			SceneChange_Animator = gameObject.GetComponent<Animator>();
+			GameObject scene_canvas = Object.Instantiate<GameObject>(instance.SceneCanvas_object, instance.SceneCanvas_object.transform.position, instance.SceneCanvas_object.transform.rotation);
+			scene_canvas.transform.SetParent(base.transform);
+			SceneChange_Animator = scene_canvas.GetComponent<Animator>();
 		}
 	}
 

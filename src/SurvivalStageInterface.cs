@@ -397,12 +397,12 @@ public class SurvivalStageInterface : MonoBehaviour
     {
         // Counts how many thresholds 20, 40, 70 were reached, giving 0 to 3; every difficulty
         // table needs exactly four entries to match.
-        int num = 0;
+        int difficulty_step = 0;
         for(int x = 0; x < survival_difficulty_limit_list.Length; x++)
         {
-            if (Survival_score_robot >= survival_difficulty_limit_list[x]) num++;
+            if (Survival_score_robot >= survival_difficulty_limit_list[x]) difficulty_step++;
         }
-        return num;
+        return difficulty_step;
     }//Survival_spawn_difficulty_limit_life_E
     /// <summary>
     /// 難易度が上がるちょうどの数かどうか
