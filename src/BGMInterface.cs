@@ -205,9 +205,7 @@ public class BGMInterface : MonoBehaviour
     {
         // MOVE is recorded only if music was playing at pause, so resuming never starts music that
         // was silent.
-        BGM_MODE bgm = next_scean;//PlayのときだけBGMを流し直させ
-
-        switch (bgm)
+        switch (next_scean)//PlayのときだけBGMを流し直させ
         {
             case BGM_MODE.MOVE:
 

@@ -425,10 +425,9 @@ public class SceneManagementInterface : MonoBehaviour
 
 	public static List<Entity_StageName.Param> GetNextStageList()
 	{
-		SceneManagementInterface.NEXT_SCEAN nextScean = next_scean;
-		if (nextScean != SceneManagementInterface.NEXT_SCEAN.BATTLE_SCEAN)
+		if (next_scean != SceneManagementInterface.NEXT_SCEAN.BATTLE_SCEAN)
 		{
-			if (nextScean != SceneManagementInterface.NEXT_SCEAN.STORY_SCEAN)
+			if (next_scean != SceneManagementInterface.NEXT_SCEAN.STORY_SCEAN)
 			{
 				return TextInterface.GetStagelistFromMode("Battle");
 			}

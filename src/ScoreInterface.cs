@@ -1430,14 +1430,11 @@ public class ScoreInterface : MonoBehaviour
         // offsetMin pushes in from the left by the share of the players before it. With damages 0
         // and 10 and width 300, the total is 5 + 15 = 20, so player 0 spans 0 to 75 and player 1
         // spans 75 to 300.
-        float Max = -default_width_size * GetPotisionValue(player_number, true) / GetDamageAllValue();
-        return Max;
+        return -default_width_size * GetPotisionValue(player_number, true) / GetDamageAllValue();
     }
     private static float GetBattleSilderMin(int player_number, float default_width_size)
     {
-        float Min = default_width_size * GetPotisionValue(player_number) / GetDamageAllValue();
-
-        return Min;
+        return default_width_size * GetPotisionValue(player_number) / GetDamageAllValue();
     }
 
     public static void SetStorySliderPositionDefault(int number, RectTransform number_rect, float default_width_size_y)
