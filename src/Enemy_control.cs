@@ -823,7 +823,7 @@ public class Enemy_control : MonoBehaviour
         {
             // Each slot gets an even share of the pickup limit. Example: limit 6 over 3 objects
             // gives value1 = 2, and the threshold then doubles each time it is hit.
-            int value1 = (int)(pick_up_Count_limit / shooting_obj_list.Count);
+            int value1 = pick_up_Count_limit / shooting_obj_list.Count;
             int value = 0;
 
             // 拾う数の半分拾ったら数を増やす

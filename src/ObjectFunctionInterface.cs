@@ -2364,13 +2364,13 @@ public class ObjectFunctionInterface : MonoBehaviour
     {
         // Converts a fraction of a full turn to radians: number 1 of count 4 is 1/4 × 360° = 90°,
         // about 1.571 rad. A count of 0 divides by zero and gives a non-finite angle.
-        return ((float)number / (float)count) * 360 * Mathf.Deg2Rad;
+        return (number / count) * 360 * Mathf.Deg2Rad;
     }
     static float GetFloatForceCirclePercent(float count, float plus_angle_per = 1.0f)
     {
         // Offsets the angle by plus_angle_per steps of one slot width (360° / count). A value of
         // -0.5 shifts by half a slot, which centres an even count on the launch axis.
-        return (1.0f / (float)count) * 360 * Mathf.Deg2Rad * plus_angle_per;
+        return (1.0f / count) * 360 * Mathf.Deg2Rad * plus_angle_per;
     }
 
     /// <summary>

@@ -26,7 +26,7 @@ public partial class player_box_control : MonoBehaviour
         BattlePlayerInterface.SetOpenPlayer(playerID, child_object);
 
         // 弾丸をだす
-        GameObject bullet_clone = (GameObject)Instantiate(shooting_object, this.gameObject.transform.position, this.gameObject.transform.rotation);
+        GameObject bullet_clone = Instantiate(shooting_object, this.gameObject.transform.position, this.gameObject.transform.rotation);
         bullet_control bulletControl = bullet_clone.GetComponent<bullet_control>();
         // The bullet spawned from a breaking box is set up with false before the player is
         // attached to it.
