@@ -694,13 +694,11 @@ public class BattlePlayerInterface : MonoBehaviour
 
     public static void SetEndlessEnemyTimeSet(int player_id,GameObject Enemy_object,Vector3 spawn_position,float spawn_time)
     {
-        float mob_life = spawn_time;
-
         // The defeated enemy is kept and reused: it goes to the pending list with its respawn
         // point and countdown, and is pulled from the live enemy list.
         enemy_spawns.Add(Enemy_object);
         Dictionary_enemy_spawn_position.Add(Enemy_object, spawn_position);
-        Dictionary_enemy_time.Add(Enemy_object, mob_life);
+        Dictionary_enemy_time.Add(Enemy_object, spawn_time);
 
         // 敵リストから外す
         RemoveEnemyObjectList(Enemy_object);

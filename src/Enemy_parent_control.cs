@@ -272,7 +272,6 @@ public class Enemy_parent_control : MonoBehaviour
     private Vector3 GetNewPosition()
     {
 
-        Vector3 new_Position = new Vector3(Enemy_sheet_param_now.powerX, Enemy_sheet_param_now.powerY, 0f);
-        return new_Position;
+        return new Vector3(Enemy_sheet_param_now.powerX, Enemy_sheet_param_now.powerY, 0f);
     }
 }

@@ -65,8 +65,7 @@ public partial class player_control : MonoBehaviour
         {
             if (GetComponent<Enemy_control>() == null)
             {
-                var player_remodeling = !PlayerInterface.IsEnemyId(playerID);
-                if(player_remodeling)
+                if(!PlayerInterface.IsEnemyId(playerID))
                 {
                     gameObject.AddComponent<player_remodeling>();
                 }
