@@ -822,9 +822,9 @@ public class Enemy_control : MonoBehaviour
         if (IsScatterCount())
         {
             // Each slot gets an even share of the pickup limit. Example: limit 6 over 3 objects
-            // gives value1 = 2, and the threshold then doubles each time it is hit.
-            int value1 = pick_up_Count_limit / shooting_obj_list.Count;
-            int value = 0;
+            // gives threshold = 2, and the threshold then doubles each time it is hit.
+            int threshold = pick_up_Count_limit / shooting_obj_list.Count;
+            int pick_number = 0;
 
             // 拾う数の半分拾ったら数を増やす
             for (int i = 0; i < pick_up_Count_limit; i++)
@@ -836,18 +836,18 @@ public class Enemy_control : MonoBehaviour
                     break;
                 }
 
-                if (i == value1)
+                if (i == threshold)
                 {
                     if(number >= i)
                     {
-                        value++;
+                        pick_number++;
                     }
                     // The threshold doubles (2, 4, 8...) instead of stepping by the share, so
                     // later objects cover more and more slots.
-                    value1 += value1;
+                    threshold += threshold;
                 }
             }
-            return value;
+            return pick_number;
         }
 
         if (IsFunctionCount())
@@ -1041,8 +1041,8 @@ public class Enemy_control : MonoBehaviour
         {
             case Enemy_function.NOW_MOVE_TYPE.CHILD:
                 {
-                    string rocket = param_now.Move;
-                    switch (rocket)
+                    string move = param_now.Move;
+                    switch (move)
                     {
                         case "Enable_Mega":
                             {

@@ -1130,11 +1130,11 @@ public class ObjectFunctionInterface : MonoBehaviour
 
     }
 
-    public static bool GetBoolBecameCartridgeGravity(Entity_Bullet_list.Param param, Rigidbody2D rigidbody2)
+    public static bool GetBoolBecameCartridgeGravity(Entity_Bullet_list.Param param, Rigidbody2D rigidbody)
     {
 
         // A gravity scale of 0.1 or less counts as straight, whatever the pattern.
-        if (IsKeepStraightRigidbody(rigidbody2))
+        if (IsKeepStraightRigidbody(rigidbody))
             return true;
 
         switch (param.FlightPattern)
@@ -1936,14 +1936,14 @@ public class ObjectFunctionInterface : MonoBehaviour
         {
             // world二点間の方向
             Vector3 eDir = (nearestEnemy.transform.position - cannon_object.transform.position).normalized;
-            Vector3 eDir2 = new Vector3();
+            Vector3 rocket_velocity = new Vector3();
 
             if (param != null)
-                eDir2 = new Vector2(rocket_vel * eDir.x, rocket_vel * eDir.y);
+                rocket_velocity = new Vector2(rocket_vel * eDir.x, rocket_vel * eDir.y);
             else
-                eDir2 = new Vector2(rocket_vel * eDir.x, rocket_vel * eDir.y);
+                rocket_velocity = new Vector2(rocket_vel * eDir.x, rocket_vel * eDir.y);
 
-            return new Vector2(eDir2.x * GetStraightGravitySpeed(param), eDir2.y * GetStraightGravitySpeed(param));
+            return new Vector2(rocket_velocity.x * GetStraightGravitySpeed(param), rocket_velocity.y * GetStraightGravitySpeed(param));
 
         }
         else
@@ -1960,13 +1960,13 @@ public class ObjectFunctionInterface : MonoBehaviour
         if (nearestEnemy != cannon_object)
         {
             Vector3 eDir = (nearestEnemy.transform.position - cannon_object.transform.position).normalized;
-            Vector3 velocity2 = velocity.normalized;
+            Vector3 velocity_direction = velocity.normalized;
 
             // Homing limits each component of the target direction to within ±homing_float (0.5)
             // of the current normalised velocity, so one call can turn the bullet only partway
             // toward the target.
-            float x = Mathf.Clamp(eDir.x, velocity2.x - homing_float, velocity2.x + homing_float);
-            float y = Mathf.Clamp(eDir.y, velocity2.y - homing_float, velocity2.y + homing_float);
+            float x = Mathf.Clamp(eDir.x, velocity_direction.x - homing_float, velocity_direction.x + homing_float);
+            float y = Mathf.Clamp(eDir.y, velocity_direction.y - homing_float, velocity_direction.y + homing_float);
 
             return new Vector2(rocket_vel * x * GetStraightGravitySpeed(param), rocket_vel * y * GetStraightGravitySpeed(param));
 
@@ -2434,11 +2434,11 @@ public class ObjectFunctionInterface : MonoBehaviour
 
     public static Vector2 GetVectorChangeGyroForce(Vector3 object_vel, Vector3 start_vel, float maxper)
     {
-        Vector2 start_vel2 = new Vector2(Mathf.Abs(start_vel.x), Mathf.Abs(start_vel.y));
+        Vector2 start_vel_abs = new Vector2(Mathf.Abs(start_vel.x), Mathf.Abs(start_vel.y));
 
         // Each axis is clamped to its own start magnitude × maxper. An axis that started at 0 is
         // locked at 0.
-        return new Vector2(Mathf.Clamp(object_vel.x, -start_vel2.x * maxper, start_vel2.x * maxper), Mathf.Clamp(object_vel.y, -start_vel2.y * maxper, start_vel2.y * maxper));
+        return new Vector2(Mathf.Clamp(object_vel.x, -start_vel_abs.x * maxper, start_vel_abs.x * maxper), Mathf.Clamp(object_vel.y, -start_vel_abs.y * maxper, start_vel_abs.y * maxper));
     }
 
     public static float GetFloatObjectLimitUpperY()
