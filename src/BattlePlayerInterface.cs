@@ -124,12 +124,12 @@ public class BattlePlayerInterface : MonoBehaviour
             GameObject spawner = null;
             // Every waiting enemy's timer is decremented, but only the last expired one in list
             // order is respawned this step; other expired ones fire on later steps, one per step.
-            foreach (GameObject enemy_spawn_list in enemy_spawns)
+            foreach (GameObject waiting_enemy in enemy_spawns)
             {
-                Dictionary_enemy_time[enemy_spawn_list] -= Time.deltaTime;
-                if (Dictionary_enemy_time[enemy_spawn_list] < 0)
+                Dictionary_enemy_time[waiting_enemy] -= Time.deltaTime;
+                if (Dictionary_enemy_time[waiting_enemy] < 0)
                 {
-                    spawner = enemy_spawn_list;
+                    spawner = waiting_enemy;
                 }
             }
             // SetEndlessEnemySpawn removes entries from enemy_spawns, so it is called after the

@@ -105,7 +105,7 @@ public class Bullet_platform : MonoBehaviour
                 if (count > 1)
                 {
                     circleColliderList.Add(gameObject.AddComponent<CircleCollider2D>());
-                    circleColliderList[0].offset = GetBoolVectorPosition();
+                    circleColliderList[0].offset = GetVectorBottomPosition();
                     angle_limit = GetAngleLimit();
                 }
                 else
@@ -173,7 +173,7 @@ public class Bullet_platform : MonoBehaviour
         return spriteRenderer.flipY;
     }
 
-    Vector2 GetBoolVectorPosition()
+    Vector2 GetVectorBottomPosition()
     {
         return new Vector2(0f,- spriteRenderer.size.y / 2f);
     }

@@ -92,14 +92,14 @@ public class PickUpInterface : MonoBehaviour
     {
         // The atlas key is built from the mapped icon name, so "icon_" plus that name must exist
         // in the atlas or GetSprite yields nothing.
-        string change_number = ObjectFunctionInterface.GetIconEffectChangeIconName(Arc_name);
-        return instance.Arc_icon_atras.GetSprite("icon_" + change_number); 
+        string icon_name = ObjectFunctionInterface.GetIconEffectChangeIconName(Arc_name);
+        return instance.Arc_icon_atras.GetSprite("icon_" + icon_name); 
     }
 
     public static Sprite GetItemImage(string Arc_name)
     {
-        string change_number = ObjectFunctionInterface.GetIconEffectChangeIconName(Arc_name);
-        return instance.Arc_icon_atras.GetSprite("item_" + change_number);
+        string icon_name = ObjectFunctionInterface.GetIconEffectChangeIconName(Arc_name);
+        return instance.Arc_icon_atras.GetSprite("item_" + icon_name);
     }
 
     /// <summary>
@@ -193,9 +193,9 @@ public class PickUpInterface : MonoBehaviour
 
         // Runs after the scan so every platform gets the final total count; calling it inside the
         // loop would hand earlier platforms smaller counts.
-        foreach (Bullet_platform set_potinter in platform_scripts)
+        foreach (Bullet_platform platform_script in platform_scripts)
         {
-            set_potinter.SetPlatformPoint(platform_scripts.Count);
+            platform_script.SetPlatformPoint(platform_scripts.Count);
         }
     }
 
@@ -379,9 +379,9 @@ public class PickUpInterface : MonoBehaviour
     public static void SetLiftUpObjectToBullet(GameObject liftup_object, List<GameObject> child_bullet_objects, List<Bullet_platform> platform_scripts)
     {
 
-        foreach (var child_platform_objects in platform_scripts)
+        foreach (var platform_script in platform_scripts)
         {
-            foreach (Transform child_hook in child_platform_objects.gameObject.transform.Cast<Transform>().ToList())
+            foreach (Transform child_hook in platform_script.gameObject.transform.Cast<Transform>().ToList())
             {
                 child_hook.parent = null;
             }
